@@ -1,0 +1,23 @@
+using System;
+using System.Runtime.InteropServices;
+using ProsperoTMLib;
+namespace FENNEVAN
+{
+    static class API
+    {
+        static TMAPI s_Instance;
+        /// <summary>
+        /// Later calls return the same instance without repeating the compatibility check.
+        /// </summary>
+        public static void Instance(out TMAPI tm)
+        {
+            if (s_Instance is null)
+            {
+                s_Instance = (TMAPI)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("44627EBE-5149-4589-BD54-BC6FC2AF3703")));
+                tm = s_Instance;
+                tm.CheckCompatibility(eCompileTimeVersion.COMPILE_TIME_VERSION);
+            }
+            tm = s_Instance;
+        }
+    }
+}

@@ -1,0 +1,28 @@
+namespace ProsperoTMLib;
+
+/// <summary>
+/// Three packed fields. Mask first, then compare. For example, with flags 0x56 (86), STUN is
+/// 86&amp;3=2 (FAILED), NAT type is 86&amp;12=4 (TYPE_2), and mapping is 86&amp;48=16
+/// (ADDRESS_DEPENDENT).
+/// </summary>
+[System.Runtime.InteropServices.Guid("0F0A23E2-8269-4C36-BF35-D0DC4E60FCBA")]
+[System.Runtime.InteropServices.TypeIdentifier("D589D544-CEB5-4B6B-94B4-C1829F1D43FF", "ProsperoTMLib.eNATTraversalFlags")]
+public enum eNATTraversalFlags
+{
+    NAT_TRAVERSAL_FLAGS_STUN_STATUS_MASK = 3,
+    NAT_TRAVERSAL_FLAGS_STUN_STATUS_CHECKING = 0,
+    NAT_TRAVERSAL_FLAGS_STUN_STATUS_SUCCEEDED = 1,
+    NAT_TRAVERSAL_FLAGS_STUN_STATUS_FAILED = 2,
+    NAT_TRAVERSAL_FLAGS_NAT_TYPE_MASK = 12,
+    NAT_TRAVERSAL_FLAGS_NAT_TYPE_1 = 0,
+    NAT_TRAVERSAL_FLAGS_NAT_TYPE_2 = 4,
+    NAT_TRAVERSAL_FLAGS_NAT_TYPE_3 = 8,
+    NAT_TRAVERSAL_FLAGS_MAPPING_POLICY_MASK = 48,
+    NAT_TRAVERSAL_FLAGS_MAPPING_POLICY_ENDPOINT_INDEPENDENT = 0,
+    NAT_TRAVERSAL_FLAGS_MAPPING_POLICY_ADDRESS_DEPENDENT = 16,
+    NAT_TRAVERSAL_FLAGS_MAPPING_POLICY_PORT_DEPENDENT = 32,
+    /// <summary>
+    /// PORT_PRESERVATION is a lone bit outside all three masks.
+    /// </summary>
+    NAT_TRAVERSAL_FLAGS_PORT_PRESERVATION = 64
+}

@@ -1,0 +1,44 @@
+namespace ProsperoTMLib;
+
+/// <summary>
+/// These are the target's signal numbers and differ from Linux numbering. For example, SIGBUS is 10
+/// here but 7 on Linux, and SIGSTOP is 17 here but 19. Never translate them through host or Linux
+/// tables. There is no member for 0, so a zero stop code has no name.
+/// </summary>
+[System.Runtime.InteropServices.Guid("EC7741F6-C246-407D-B355-DCACDBEAF8DB")]
+[System.Runtime.InteropServices.TypeIdentifier("D589D544-CEB5-4B6B-94B4-C1829F1D43FF", "ProsperoTMLib.eSignalStopCode")]
+public enum eSignalStopCode
+{
+    SIGNAL_STOP_CODE_SIGHUP = 1,
+    SIGNAL_STOP_CODE_SIGINT = 2,
+    SIGNAL_STOP_CODE_SIGQUIT = 3,
+    SIGNAL_STOP_CODE_SIGILL = 4,
+    SIGNAL_STOP_CODE_SIGTRAP = 5,
+    SIGNAL_STOP_CODE_SIGABRT = 6,
+    SIGNAL_STOP_CODE_SIGEMT = 7,
+    SIGNAL_STOP_CODE_SIGFPE = 8,
+    SIGNAL_STOP_CODE_SIGKILL = 9,
+    SIGNAL_STOP_CODE_SIGBUS = 10,
+    SIGNAL_STOP_CODE_SIGSEGV = 11,
+    SIGNAL_STOP_CODE_SIGSYS = 12,
+    SIGNAL_STOP_CODE_SIGPIPE = 13,
+    SIGNAL_STOP_CODE_SIGALRM = 14,
+    SIGNAL_STOP_CODE_SIGTERM = 15,
+    SIGNAL_STOP_CODE_SIGURG = 16,
+    SIGNAL_STOP_CODE_SIGSTOP = 17,
+    SIGNAL_STOP_CODE_SIGTSTP = 18,
+    SIGNAL_STOP_CODE_SIGCONT = 19,
+    SIGNAL_STOP_CODE_SIGCHLD = 20,
+    SIGNAL_STOP_CODE_SIGTTIN = 21,
+    SIGNAL_STOP_CODE_SIGTTOU = 22,
+    SIGNAL_STOP_CODE_SIGIO = 23,
+    SIGNAL_STOP_CODE_SIGXCPU = 24,
+    SIGNAL_STOP_CODE_SIGXFSZ = 25,
+    SIGNAL_STOP_CODE_SIGVTALRM = 26,
+    SIGNAL_STOP_CODE_SIGPROF = 27,
+    SIGNAL_STOP_CODE_SIGWINCH = 28,
+    SIGNAL_STOP_CODE_SIGINFO = 29,
+    SIGNAL_STOP_CODE_SIGUSR1 = 30,
+    SIGNAL_STOP_CODE_SIGUSR2 = 31,
+    SIGNAL_STOP_CODE_SIGTHR = 32
+}

@@ -1,0 +1,26 @@
+using Microsoft.PIX;
+
+namespace 뗎
+{
+  /// <summary>
+  /// Requests dynamic counter addition. The flag is copied from the counter definitions when the
+  /// request is built, so later changes do not affect it.
+  /// </summary>
+  public class AddCountersRequest : EngineRequest<DeviceConnection>
+  {
+    private readonly 뗎 _collector;
+    public readonly bool AddCounterFlag;
+    public AddCountersRequest(뗎 collector)
+      : base((DeviceConnection) null, false)
+    {
+      this.RequestOpcode = Microsoft.PIX.Engine.TypeDefs.PixOpcode.DEVICE_DYNAMIC_ADD_COUNTER_OPCODE;
+      this._collector = collector;
+      this.AddCounterFlag = collector.df.AddCounterFlag;
+    }
+
+    protected override void OnResponse()
+    {
+      this._collector.dt(this);
+    }
+  }
+}

@@ -1,0 +1,254 @@
+using Grpc.Core;
+using Proto.Xbox.Collector;
+using System;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows.Threading;
+using Microsoft.PIX;
+using System.Timers;    
+
+namespace xbox_collector3.Services
+{
+    /// <summary>
+    /// gRPC front end. The collector is static, so every call shares one device session.
+    /// </summary>
+    public class XboxCollectorService : XboxCollector.XboxCollectorBase
+    {
+        private readonly Microsoft.Extensions.Logging.ILogger<XboxCollectorService> _logger;
+        private static 뗎.뗎 _collector = null;
+
+        public XboxCollectorService(Microsoft.Extensions.Logging.ILogger<XboxCollectorService> logger)
+        {
+            _logger = logger;
+        }
+
+        public override Task<Proto.Xbox.Collector.Empty> test(Empty request, ServerCallContext context)
+        {
+            return Task.FromResult(new Proto.Xbox.Collector.Empty());
+        }
+
+        private static System.Timers.Timer aTimer;
+
+        /// <summary>
+        /// The first ping starts a two-minute watchdog. Each later ping restarts it, so the process
+        /// exits after two minutes without a ping.
+        /// </summary>
+        public override Task<Error> ping(Empty request, ServerCallContext context)
+        {
+            if (aTimer == null)
+            {
+                aTimer = new System.Timers.Timer(2 * 60 * 1000);
+
+                // Hook up the Elapsed event for the timer. 
+                aTimer.Elapsed += OnTimedEvent;
+                aTimer.AutoReset = true;
+                aTimer.Enabled = true;
+            }
+            else
+            {
+                aTimer.Stop();
+                aTimer.Start();
+            }
+
+            if (_collector != null)
+            {
+                // Reports the connection status value as the error code while the device is not
+                // connected.
+                if (_collector.dh != DeviceConnectionStatus.Connected)
+                {
+                    return Task.FromResult(new Error { Code = (int)_collector.dh});
+                }
+            }
+            return Task.FromResult(_successError);
+        }
+
+        private static void OnTimedEvent(Object source, ElapsedEventArgs e)
+        {
+            Console.WriteLine("Shutdown Grpc server event was raised at {0:HH:mm:ss.fff}",
+                              e.SignalTime);
+            // Exits the whole process with code 1 when the watchdog fires.
+            Environment.Exit(1);
+        }
+
+        /// <summary>
+        /// On the first call, loads the PIX library from the GDK, starts a dispatcher thread and
+        /// creates the collector. Every call then connects to the given address and requests
+        /// counter definitions.
+        /// </summary>
+        public override Task<Error> initDevice(IpAddress request, ServerCallContext context)
+        {
+            if (_collector == null)
+            {
+                Dispatcher dispatcher = null;
+                ManualResetEvent dispatcherReadyEvent = new ManualResetEvent(false);
+
+                HostServices.XboxServices = new 뗎.XboxServiceProvider();
+
+                var gdkPath = Microsoft.PIX.HostServices.XboxServices.GdkBasePath;
+                // ExpandEnvironmentVariables does not return null, so an unset GameDK passes this
+                // check and fails at the file test below.
+                if (gdkPath == null)
+                {
+                    return Task.FromResult<Error>(new Error { Code = 10001, Message = "Can not find Root GDK path" });
+                }
+                var pixDllPath = Path.Combine(Path.GetDirectoryName(gdkPath + "\\bin\\") ?? string.Empty, "Microsoft.Xbox.PIX.dll");
+                if (File.Exists(pixDllPath) == false)
+                {
+                    return Task.FromResult<Error>(new Error { Code = 10002, Message = "Can not find dll in root path" });
+                }
+  
+                EngineFactory engine = null;
+
+                // Picks the first type marked with EngineFactoryAttribute whose Guid matches the
+                // Xbox connection factory.
+                var asm = Assembly.LoadFrom(pixDllPath).GetTypes();
+                foreach (Type type in asm)
+                {
+                    EngineFactoryAttribute attribute = type.GetCustomAttribute<EngineFactoryAttribute>();
+                    if (attribute != null)
+                    {
+                        EngineFactory factory = Activator.CreateInstance(type) as EngineFactory;
+                        if (factory != null && factory.Guid == XboxConnectionEngineFactory.FactoryGuid)
+                        {
+                            engine = factory;
+                            break;
+                        }
+                    }
+                }
+                if (engine == null)
+                {
+                    return Task.FromResult<Error>(new Error { Code = 10003, Message = "Can not load from dll" });
+                }
+
+                // The dispatcher must be created on its own thread and run its loop there. The
+                // wait below ensures it is set before it is used.
+                new Thread(() =>
+                {
+                    dispatcher = Dispatcher.CurrentDispatcher;
+                    dispatcherReadyEvent.Set();
+                    Dispatcher.Run();
+                }).Start();
+
+                dispatcherReadyEvent.WaitOne();
+
+                if (_collector == null)
+                {
+                    _collector = new 뗎.뗎(engine, new 뗎.CounterDefinitions(), dispatcher);
+                }
+
+                var intiResult = _collector.Initialize(new 뗎.DispatcherAdapter(dispatcher));
+
+                if (intiResult != HResult.S_OK)
+                {
+                    return Task.FromResult<Error>(new Error { Code = 10004, Message = "init failed" });
+                }
+            }
+
+            // Each failure is passed on with the engine's own error code and message.
+            var result = _collector.dt(request.IpAddress_, request.Forced);
+            if (result != HResult.S_OK)
+            {
+                return Task.FromResult(new Error { Code = result.ErrorCode, Message =  result.DetailedMessage});
+            }
+
+            result = _collector.떧();
+            if (result != HResult.S_OK)
+            {
+                return Task.FromResult(new Error { Code = result.ErrorCode, Message = result.DetailedMessage });
+            }
+            return Task.FromResult(_successError);
+        }
+
+        public override Task<Result>
+                getSupportDataDesc(Empty request, ServerCallContext context)
+        {
+            // Assumes initDevice has already created the collector.
+            if (_collector.dh != DeviceConnectionStatus.Connected)
+            {
+                return Task.FromResult(new Result
+                {
+                    Error = new Error { Code = 10006, Message = "not connected" }
+                });
+            }
+            
+            var result = _collector.떧();
+            if (result != HResult.S_OK)
+            {
+                return Task.FromResult(new Result
+                {
+                    Error = new Error { Code = 10006, Message = "not connected" }
+                });
+            }
+            return Task.FromResult(new Result
+            {
+                Error = _successError,
+                Data = new ResultData
+                {
+                    DynamicPerfDataDesc = _collector.땴()
+                }
+            });
+        }
+
+        public override Task<Error>
+            openOverlay(Empty request, ServerCallContext context)
+        {
+            _collector.뗗();
+            return Task.FromResult(_successError);
+        }
+
+        public override Task<Error>
+            closeOverlay(Empty request, ServerCallContext context)
+        {
+            _collector.땲();
+            return Task.FromResult(_successError);
+        }
+
+        public override Task<Result>
+            startScreenshot(Empty request, ServerCallContext context)
+        {
+            var result = _collector.떗();
+            return Task.FromResult(result);
+        }
+
+        public override async Task startTest(Empty request, IServerStreamWriter<Result> responseStream, ServerCallContext context)
+        {
+            if (_collector.dh != DeviceConnectionStatus.Connected)
+            {
+                await responseStream.WriteAsync(new Result
+                {
+                    Error = new Error { Code = 10006, Message = "not connected" }
+                });
+                return;
+            }
+
+            _collector.땭();
+
+            // Handing the stream to the collector lets pushed counter data go to this client. The
+            // loop keeps the call open, since the stream is valid only while the method runs.
+            _collector.dj = responseStream;
+            while (true)
+            {
+                await Task.Delay(500);
+            }
+        }
+
+        public override Task<Error>
+            endTest(Empty request, ServerCallContext context)
+        {
+            if (_collector.dh != DeviceConnectionStatus.Connected)
+            {
+                return Task.FromResult(new Error { Code = 10006, Message = "not connected" });
+            }
+            // Clears the stream after the stop request, so no further data is written to the
+            // finished call.
+            _collector.땧();
+            _collector.dj = null;
+
+            return Task.FromResult(_successError);
+        }
+
+        private static readonly Error _successError = new Error { Code = 0, Message = "OK" };
+    }
+}
