@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Runtime.InteropServices;
 using ProsperoTMLib;
 namespace FENNEVAN
@@ -13,7 +14,10 @@ namespace FENNEVAN
         {
             if (s_Instance is null)
             {
-                s_Instance = (TMAPI)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("44627EBE-5149-4589-BD54-BC6FC2AF3703")));
+                Guid clsid = new Guid("44627EBE-5149-4589-BD54-BC6FC2AF3703");
+                // Where COM has no class for the CLSID, the loaded class that carries it as its [Guid] serves.
+                s_Instance = (TMAPI)Activator.CreateInstance(Marshal.GetTypeFromCLSID(clsid)
+                    ?? typeof(API).Assembly.GetTypes().First(t => t.IsClass && t.GUID == clsid));
                 tm = s_Instance;
                 tm.CheckCompatibility(eCompileTimeVersion.COMPILE_TIME_VERSION);
             }

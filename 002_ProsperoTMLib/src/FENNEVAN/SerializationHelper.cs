@@ -2576,7 +2576,7 @@ namespace FENNEVAN
 			var InterfaceName = x.InterfaceName;
 			var LinkLocalIPv6Addresses = ToObject( x.LinkLocalIPv6Addresses );
 			var LinkStatus = x.LinkStatus;
-			var MacAddress = StringUtils.MacAddressToString( x.MacAddress );
+			var MacAddress = StringUtils.MacAddressToString( (Array) x.MacAddress );
 			var MaximumDownloadSpeed = $"{x.MaximumDownloadSpeed} bits/sec";
 			var MaximumUploadSpeed = $"{x.MaximumUploadSpeed} bits/sec";
 			var MaxMTU = x.MaxMTU;
