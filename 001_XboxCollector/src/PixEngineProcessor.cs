@@ -22,6 +22,12 @@ using System.Diagnostics.CodeAnalysis;
 using Xbox.Collector.Request;
 using ProtoResult = Proto.Xbox.Collector.Result;
 using ProtoError = Proto.Xbox.Collector.Error;
+using CounterStore = 뗎.CounterDefinitions;
+using FetchCounterDataRequest = Xbox.Collector.Request.RequestData;
+using StartCounterCollectionRequest = Xbox.Collector.Request.RequestIsCountersReady;
+using CounterDescriptionsRequest = Xbox.Collector.Request.RequestCounterDesc;
+using DeviceConnectRequest = Xbox.Collector.Request.XboxConnectRequest;
+using OpcodeRequest = Xbox.Collector.Request.GeneralRequest;
 
 namespace Xbox.Collector
 {
@@ -33,7 +39,7 @@ namespace Xbox.Collector
         {
             get
             {
-                return CounterStore.CounterTable != null;
+                return CounterStore.CountersByName != null;
             }
         }
 
@@ -48,7 +54,7 @@ namespace Xbox.Collector
                 return _counterCollectionRequest.RequestOpcode == PixOpcode.SysMon_StartCounterCollection;
             }
 
-            return CounterStore.IsCounterCollectionEnabled;
+            return CounterStore.AddCounterFlag;
         }
 
         private void OnCounterTimerTick(object sender, EventArgs e)
@@ -92,7 +98,7 @@ namespace Xbox.Collector
         {
             _engineInstance = engineFactory.CreateInstance();
             _engineInstance.EngineTerminated += OnEngineTerminated;
-            ConnectionStatus = DeviceConnectionStatus.notConnected;
+            ConnectionStatus = DeviceConnectionStatus.NotConnected;
         }
 
         public PixEngineProcessor(EngineFactory engineFactory, CounterStore counterStore, Dispatcher dispatcher)
@@ -416,7 +422,7 @@ namespace Xbox.Collector
         }
         public HResult InitConnection(string ip, bool forced)
         {
-            var connectionRequest = new DeviceConnectRequest(this, forced ? ConnectRequestType.ForceReconnect : ConnectRequestType.AddTargetIpAndConnect, ip);
+            var connectionRequest = new DeviceConnectRequest(this, forced ? ConnectRequestType.ForceReconnect : ConnectRequestType.AddTargetIpAndConnect, ip, null);
 
             Enqueue(connectionRequest);
 
@@ -455,14 +461,14 @@ namespace Xbox.Collector
         }
         public DynamicPerfDataDescList ProcessDynamicPerfDataDesc()
         {
-            // Throws if the descriptions were never fetched, because CounterTable is null then; an
+            // Throws if the descriptions were never fetched, because CountersByName is null then; an
             // empty table yields null, not an empty list.
-            if (CounterStore.CounterTable.Count == 0)
+            if (CounterStore.CountersByName.Count == 0)
             {
                 return null;
             }
             Dictionary<uint, GroupData> groups = new();
-            foreach (var counterGroup in CounterStore.CounterGroups)
+            foreach (var counterGroup in CounterStore.Groups)
             {
                 groups[counterGroup.Id] = new GroupData { Value = counterGroup.Name, Key = (int)counterGroup.Id };
             }
@@ -607,7 +613,7 @@ namespace Xbox.Collector
             // The store flag is cleared before the stop is queued, so timer checks see collection
             // as off at once, while the pending stop request keeps
             // IsCounterCollectionRunningOrStarting false.
-            CounterStore.IsCounterCollectionEnabled = false;
+            CounterStore.AddCounterFlag = false;
             OpcodeRequest request = null;
             request = new OpcodeRequest(null, PixOpcode.SysMon_StopCounterCollection,
                 hr =>
@@ -852,7 +858,7 @@ namespace Xbox.Collector
                         _counterTimer.Tick += OnCounterTimerTick;
                         _counterTimer.Start();
                     }
-                    CounterStore.IsCounterCollectionEnabled = true;
+                    CounterStore.AddCounterFlag = true;
                     break;
                 case PixNotificationCode.DeviceConnectionSuspended:
                     StopCounterCollection();
@@ -881,7 +887,7 @@ namespace Xbox.Collector
                     }, CounterStore, this));
                     break;
                 case PixNotificationCode.SysMonCounterCollectionStopped:
-                    CounterStore.IsCounterCollectionEnabled = false;
+                    CounterStore.AddCounterFlag = false;
                     if (_counterTimer == null)
                     {
                         break;

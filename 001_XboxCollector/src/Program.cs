@@ -1,3 +1,5 @@
+using CollectorGrpcService = Xbox.Collector.XboxCollectorService;
+
 namespace Xbox.Collector;
 
 public static class Program

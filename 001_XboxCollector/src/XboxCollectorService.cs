@@ -10,6 +10,10 @@ using Microsoft.PIX.UI;
 using Proto.Xbox.Collector;
 using Thread = System.Threading.Thread;
 using Timer = System.Timers.Timer;
+using XboxEngine = Xbox.Collector.PixEngineProcessor;
+using EngineHost = 뗎.CounterDefinitions;
+using GdkXboxServices = Xbox.Collector.XboxService;
+using RequestDispatcher = 뗎.DispatcherAdapter;
 
 namespace Xbox.Collector;
 
@@ -212,7 +216,7 @@ public class XboxCollectorService : XboxCollector.XboxCollectorBase
         }
 
         var data = new ResultData();
-        data.DynamicPerfDataDesc.AddRange(_engine.ProcessDynamicPerfDataDesc());
+        data.DynamicPerfDataDesc = _engine.ProcessDynamicPerfDataDesc();
         return Task.FromResult(new Result() { Error = SuccessCode, Data = data });
     }
 
@@ -237,7 +241,7 @@ public class XboxCollectorService : XboxCollector.XboxCollectorBase
     {
         if (_engine.ConnectionStatus == DeviceConnectionStatus.Connected)
         {
-            _engine.StartCollect();
+            _engine.StartCounterCollection();
             // The engine writes live results through this stream; endTest sets it back to null.
             _engine.ResponseStream = responseStream;
             // Keeps the server-streaming call open so the engine can keep writing to
@@ -261,7 +265,7 @@ public class XboxCollectorService : XboxCollector.XboxCollectorBase
             return Task.FromResult(new Error() { Code = 10006, Message = "not connected" });
         }
 
-        _engine.StopCollect();
+        _engine.StopCounterCollection();
         _engine.ResponseStream = null;
 
         return Task.FromResult(SuccessCode);

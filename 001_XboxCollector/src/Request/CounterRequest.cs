@@ -1,5 +1,6 @@
 using Microsoft.PIX;
 using Microsoft.PIX.Requests;
+using RequestProcessor = Xbox.Collector.PixEngineProcessor;
 
 namespace Xbox.Collector.Request;
 
@@ -42,7 +43,7 @@ public class RequestData : EngineRequest<DeviceConnection>
         RequestOpcode = (Microsoft.PIX.Engine.TypeDefs.PixOpcode)2026;
         _connection = connection;
         // Captured at construction, so later toggles on the manager do not affect this request.
-        IsCounterCollectionEnabled = connection.XboxManager.IsCounterCollectionEnabled;
+        IsCounterCollectionEnabled = connection.CounterStore.AddCounterFlag;
     }
 
     /// <summary>

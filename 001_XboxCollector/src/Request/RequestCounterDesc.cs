@@ -1,5 +1,7 @@
 using Microsoft.PIX;
 using Microsoft.PIX.Requests;
+using RequestProcessor = Xbox.Collector.PixEngineProcessor;
+using XboxManager = 뗎.CounterDefinitions;
 
 namespace Xbox.Collector.Request;
 
@@ -27,7 +29,7 @@ class RequestCounterDesc : EngineRequest<DeviceConnection>
         Program.Log("Desc request with result {0}", result);
         if (result.Succeeded)
         {
-            _xboxManager.UpdateCounterDescriptions(ResponseBlob);
+            _xboxManager.Load(ResponseBlob);
             // Set after the descriptions are stored so a reader never sees the flag ahead of the
             // data.
             _requestProcessor.hasCounterUpdated = true;

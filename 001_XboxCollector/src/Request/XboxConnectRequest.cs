@@ -1,5 +1,6 @@
 using Microsoft.PIX;
 using Microsoft.PIX.Requests;
+using RequestProcessor = Xbox.Collector.PixEngineProcessor;
 
 namespace Xbox.Collector.Request;
 
