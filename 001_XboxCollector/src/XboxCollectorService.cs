@@ -17,7 +17,7 @@ using RequestDispatcher = 뗎.DispatcherAdapter;
 
 namespace Xbox.Collector;
 
-public class XboxCollectorService : XboxCollector.XboxCollectorBase
+public class XboxCollectorService : Proto.Xbox.Collector.XboxCollector.XboxCollectorBase
 {
     // Common Result Code
     private static readonly Error SuccessCode = new Error() { Code = 0, Message = "OK" };

@@ -14,6 +14,13 @@ using Microsoft.PIX;
 using Microsoft.PIX.Engine.TypeDefs;
 using Microsoft.PIX.Requests;
 using Proto.Xbox.Collector;
+using NativeMethods = Xbox.Collector.NativeMethods;
+using SysMon = 뗎.CounterDefinitions;
+using SendMetricDesc = 뗎.GetCounterDefinitionsRequest;
+using MyCounterDataFetchedRequest = 뗎.AddCountersRequest;
+using SysMonStartCounterCollectionRequest = 뗎.RequestUpdatesRequest;
+using PixOpcodeRequest = XboxCollector.OpcodeRequest;
+using ConnectRequest = 뗎.ConnectRequest;
 
 namespace XboxCollector
 {
@@ -81,7 +88,7 @@ namespace XboxCollector
         protected override int StartupTimeout => _shutdownTimeout;
         protected override int ShutdownTimeout => _shutdownTimeout;
 
-        private bool HasTaskManagerStarted => Performance.DynamicPerfCounters != null;
+        private bool HasTaskManagerStarted => Performance.CountersByName != null;
 
         public bool HasEngineTerminated { get; private set; }
 
@@ -238,7 +245,7 @@ namespace XboxCollector
 
         public void Log(string format, params object[] args)
         {
-            Logger.Write(format, args);
+            Xbox.Collector.Program.Log(format, args);
         }
 
         /// <summary>
@@ -344,7 +351,7 @@ namespace XboxCollector
                 return _currentRequestObject.RequestOpcode == StartCounterCollectionOpcode;
             }
 
-            return Performance.IsCollecting;
+            return Performance.AddCounterFlag;
         }
 
         private void OnDispatcherTimeTick(object sender, EventArgs e)
@@ -397,7 +404,7 @@ namespace XboxCollector
                         this._dispatcherTimer.Start();
                     }
 
-                    Performance.IsCollecting = true;
+                    Performance.AddCounterFlag = true;
                     break;
 
                 case ConnectionResetNotification:
@@ -411,7 +418,7 @@ namespace XboxCollector
                     break;
 
                 case CollectionStoppedNotification:
-                    Performance.IsCollecting = false;
+                    Performance.AddCounterFlag = false;
 
                     if (this._dispatcherTimer != null)
                     {
@@ -633,7 +640,7 @@ namespace XboxCollector
         {
             byte[] responseBlob = request.ResponseBlob;
             // An invalid response frees the polling slot so the next timer tick can try again.
-            if (!request._isValid)
+            if (!request.AddCounterFlag)
             {
                 counterDataFetchedRequestObject = null;
                 return;
@@ -704,14 +711,14 @@ namespace XboxCollector
         {
             // This returns null when no counters are known yet, and the message sent to the client
             // then carries no description list.
-            if (Performance.DynamicPerfCounters.Count == 0)
+            if (Performance.CountersByName.Count == 0)
             {
                 return null;
             }
          
             Dictionary<uint, GroupData> counterGroupDict = new();
 
-            foreach (var perfCounterGroup in Performance.GetPerformanceCounterGroups())
+            foreach (var perfCounterGroup in Performance.Groups)
             {
                 counterGroupDict[perfCounterGroup.Id] = new GroupData
                 {
@@ -721,7 +728,7 @@ namespace XboxCollector
             
             List<DynamicPerfDataKeyInfo> keyList = new();
 
-            foreach (var perfCounter in Performance.GetPerformanceCounters())
+            foreach (var perfCounter in Performance.Counters)
             {
                 // Internal-only counters and counters 87 and 83 are never sent to the client.
                 if (perfCounter.IsInternalOnly || perfCounter.Id == 87 || perfCounter.Id == 83)
@@ -889,7 +896,7 @@ namespace XboxCollector
                 return;
             }
 
-            Performance.IsCollecting = false;
+            Performance.AddCounterFlag = false;
 
             PixOpcodeRequest request = null;
             request = new PixOpcodeRequest(

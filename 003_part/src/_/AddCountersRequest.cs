@@ -2,6 +2,8 @@ using Microsoft.PIX;
 
 namespace 뗎
 {
+  using 뗎 = XboxCollector.Collector;
+
   /// <summary>
   /// Requests dynamic counter addition. The flag is copied from the counter definitions when the
   /// request is built, so later changes do not affect it.
@@ -15,12 +17,12 @@ namespace 뗎
     {
       this.RequestOpcode = Microsoft.PIX.Engine.TypeDefs.PixOpcode.DEVICE_DYNAMIC_ADD_COUNTER_OPCODE;
       this._collector = collector;
-      this.AddCounterFlag = collector.df.AddCounterFlag;
+      this.AddCounterFlag = collector.Performance.AddCounterFlag;
     }
 
     protected override void OnResponse()
     {
-      this._collector.dt(this);
+      this._collector.OnCounterDataFetched(this);
     }
   }
 }

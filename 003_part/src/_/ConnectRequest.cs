@@ -4,6 +4,8 @@ using System;
 
 namespace 뗎
 {
+  using 뗎 = XboxCollector.Collector;
+
   /// <summary>
   /// Engine request that connects to a device address, optionally launching the app.
   /// </summary>
@@ -34,8 +36,8 @@ namespace 뗎
     {
       // Status becomes Connected on success, otherwise Connecting. The address is recorded either
       // way.
-      this._collector.dh = result.Succeeded ? DeviceConnectionStatus.Connected : DeviceConnectionStatus.Connecting;
-      this._collector.di = this._address;
+      this._collector.Status = result.Succeeded ? DeviceConnectionStatus.Connected : DeviceConnectionStatus.Connecting;
+      this._collector.connectedTarget = this._address;
       this._feedbackCallback?.Invoke(result);
     }
   }

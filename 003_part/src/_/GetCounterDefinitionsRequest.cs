@@ -3,6 +3,8 @@ using System;
 
 namespace 뗎
 {
+  using 뗎 = XboxCollector.Collector;
+
   /// <summary>
   /// Fetches counter definitions and loads them into the shared CounterDefinitions on success.
   /// </summary>
@@ -28,7 +30,7 @@ namespace 뗎
         // Definitions are loaded before the flag is set and the callback runs, so the callback
         // sees the new counters.
         this._counterDefinitions.Load(this.ResponseBlob);
-        this._collector.dm = true;
+        this._collector.isprocessing = true;
       }
       this._callback?.Invoke(result);
     }

@@ -72,12 +72,12 @@ namespace 뗎
                 return false;
             // The first call, with null buffers, only asks for the required lengths. The second
             // call fills buffers sized one larger to leave room for the terminator.
-            NativeXtfGetErrorText(2147942450U, null, ref errorTextLength, null, ref detailTextLength);
+            NativeXtfGetErrorText(errorCode, null, ref errorTextLength, null, ref detailTextLength);
             if (errorTextLength > 0 || detailTextLength > 0)
             {
                 StringBuilder errorBuilder = new StringBuilder(errorTextLength + 1);
                 StringBuilder detailBuilder = new StringBuilder(detailTextLength + 1);
-                NativeXtfGetErrorText(2147942450U, errorBuilder, ref errorTextLength, detailBuilder, ref detailTextLength);
+                NativeXtfGetErrorText(errorCode, errorBuilder, ref errorTextLength, detailBuilder, ref detailTextLength);
                 errorText = errorBuilder.ToString();
                 detailText = detailBuilder.ToString();
             }

@@ -14,10 +14,10 @@ namespace xbox_collector3.Services
     /// <summary>
     /// gRPC front end. The collector is static, so every call shares one device session.
     /// </summary>
-    public class XboxCollectorService : XboxCollector.XboxCollectorBase
+    public class XboxCollectorService : Proto.Xbox.Collector.XboxCollector.XboxCollectorBase
     {
         private readonly Microsoft.Extensions.Logging.ILogger<XboxCollectorService> _logger;
-        private static 뗎.뗎 _collector = null;
+        private static XboxCollector.Collector _collector = null;
 
         public XboxCollectorService(Microsoft.Extensions.Logging.ILogger<XboxCollectorService> logger)
         {
@@ -56,9 +56,9 @@ namespace xbox_collector3.Services
             {
                 // Reports the connection status value as the error code while the device is not
                 // connected.
-                if (_collector.dh != DeviceConnectionStatus.Connected)
+                if (_collector.Status != DeviceConnectionStatus.Connected)
                 {
-                    return Task.FromResult(new Error { Code = (int)_collector.dh});
+                    return Task.FromResult(new Error { Code = (int)_collector.Status});
                 }
             }
             return Task.FromResult(_successError);
@@ -135,7 +135,7 @@ namespace xbox_collector3.Services
 
                 if (_collector == null)
                 {
-                    _collector = new 뗎.뗎(engine, new 뗎.CounterDefinitions(), dispatcher);
+                    _collector = new XboxCollector.Collector(engine, new 뗎.CounterDefinitions(), dispatcher);
                 }
 
                 var intiResult = _collector.Initialize(new 뗎.DispatcherAdapter(dispatcher));
@@ -147,13 +147,13 @@ namespace xbox_collector3.Services
             }
 
             // Each failure is passed on with the engine's own error code and message.
-            var result = _collector.dt(request.IpAddress_, request.Forced);
+            var result = _collector.Connect(request.IpAddress_, request.Forced);
             if (result != HResult.S_OK)
             {
                 return Task.FromResult(new Error { Code = result.ErrorCode, Message =  result.DetailedMessage});
             }
 
-            result = _collector.떧();
+            result = _collector.StartCounter2();
             if (result != HResult.S_OK)
             {
                 return Task.FromResult(new Error { Code = result.ErrorCode, Message = result.DetailedMessage });
@@ -165,7 +165,7 @@ namespace xbox_collector3.Services
                 getSupportDataDesc(Empty request, ServerCallContext context)
         {
             // Assumes initDevice has already created the collector.
-            if (_collector.dh != DeviceConnectionStatus.Connected)
+            if (_collector.Status != DeviceConnectionStatus.Connected)
             {
                 return Task.FromResult(new Result
                 {
@@ -173,7 +173,7 @@ namespace xbox_collector3.Services
                 });
             }
             
-            var result = _collector.떧();
+            var result = _collector.StartCounter2();
             if (result != HResult.S_OK)
             {
                 return Task.FromResult(new Result
@@ -186,7 +186,7 @@ namespace xbox_collector3.Services
                 Error = _successError,
                 Data = new ResultData
                 {
-                    DynamicPerfDataDesc = _collector.땴()
+                    DynamicPerfDataDesc = _collector.GetPerfDataDesc()
                 }
             });
         }
@@ -194,27 +194,27 @@ namespace xbox_collector3.Services
         public override Task<Error>
             openOverlay(Empty request, ServerCallContext context)
         {
-            _collector.뗗();
+            _collector.SendTitleCommandA();
             return Task.FromResult(_successError);
         }
 
         public override Task<Error>
             closeOverlay(Empty request, ServerCallContext context)
         {
-            _collector.땲();
+            _collector.SendTitleCommandB();
             return Task.FromResult(_successError);
         }
 
         public override Task<Result>
             startScreenshot(Empty request, ServerCallContext context)
         {
-            var result = _collector.떗();
+            var result = _collector.GetScreenshot();
             return Task.FromResult(result);
         }
 
         public override async Task startTest(Empty request, IServerStreamWriter<Result> responseStream, ServerCallContext context)
         {
-            if (_collector.dh != DeviceConnectionStatus.Connected)
+            if (_collector.Status != DeviceConnectionStatus.Connected)
             {
                 await responseStream.WriteAsync(new Result
                 {
@@ -223,11 +223,11 @@ namespace xbox_collector3.Services
                 return;
             }
 
-            _collector.땭();
+            _collector.StartCounter();
 
             // Handing the stream to the collector lets pushed counter data go to this client. The
             // loop keeps the call open, since the stream is valid only while the method runs.
-            _collector.dj = responseStream;
+            _collector.Stream = responseStream;
             while (true)
             {
                 await Task.Delay(500);
@@ -237,14 +237,14 @@ namespace xbox_collector3.Services
         public override Task<Error>
             endTest(Empty request, ServerCallContext context)
         {
-            if (_collector.dh != DeviceConnectionStatus.Connected)
+            if (_collector.Status != DeviceConnectionStatus.Connected)
             {
                 return Task.FromResult(new Error { Code = 10006, Message = "not connected" });
             }
             // Clears the stream after the stop request, so no further data is written to the
             // finished call.
-            _collector.땧();
-            _collector.dj = null;
+            _collector.StopCounter();
+            _collector.Stream = null;
 
             return Task.FromResult(_successError);
         }
