@@ -29,7 +29,7 @@ namespace ProsperoTMLib
 
         public void UnadviseServerEvents(IEventServer pargHandler) { }
 
-        public ITarget DefaultTarget => Targets.Count > 0 ? Targets[0] : null;
+        public ITarget DefaultTarget => DevkitTarget.Read().Select(Target).FirstOrDefault();
 
         public ITargetCollection Targets => Collection<ITargetCollection, ITarget>(DevkitTarget.Read().Select(Target).ToList());
 
@@ -44,20 +44,23 @@ namespace ProsperoTMLib
 
         public ITargetCollection GetTargetsByName(string bstrPattern) => throw new NotSupportedException();
 
-        static ITarget Target(DevkitTarget target) => StandIn.Create<ITarget>(new()
+        static ITarget Target(DevkitTarget target)
         {
-            ["get_HostName"] = a => target.Host,
-            ["RequestConnection"] = a => (DevkitTarget.Read().First(t => t.Host == target.Host).InUse && (eConnectionLevel)a[0] == eConnectionLevel.CONNECTION_LEVEL_OWNER)
-                ? throw new COMException("The target is in use by another host", TargetInUse) : null,
-            ["GetConsoleInterface"] = a => StandIn.Create<IConsole>(new()),
-            ["GetDebuggingInterface"] = a => StandIn.Create<IDebugging>(new()
+            // The target as the devkit file holds it now.
+            IEnumerable<DevkitTarget> Current() => DevkitTarget.Read().Where(t => t.Host == target.Host);
+            return StandIn.Create<ITarget>(new()
             {
-                ["GetProcessList"] = b => Collection<IProcessInfoCollection, IProcessInfo>(
-                    DevkitTarget.Read().Where(t => t.Host == target.Host).SelectMany(t => t.Processes).Select(Process).ToList()),
-                ["GetVirtualMemoryInfo"] = b => DevkitTarget.Read().Where(t => t.Host == target.Host).SelectMany(t => t.Processes)
-                    .Where(p => p.Id == (uint)b[0]).SelectMany(p => p.Regions).ToArray(),
-            }),
-        });
+                ["get_HostName"] = a => target.Host,
+                ["RequestConnection"] = a => Current().Any(t => t.InUse) && (eConnectionLevel)a[0] == eConnectionLevel.CONNECTION_LEVEL_OWNER
+                    ? throw new COMException("The target is in use by another host", TargetInUse) : null,
+                ["GetConsoleInterface"] = a => StandIn.Create<IConsole>(new()),
+                ["GetDebuggingInterface"] = a => StandIn.Create<IDebugging>(new()
+                {
+                    ["GetProcessList"] = b => Collection<IProcessInfoCollection, IProcessInfo>(Current().SelectMany(t => t.Processes).Select(Process).ToList()),
+                    ["GetVirtualMemoryInfo"] = b => Current().SelectMany(t => t.Processes).Where(p => p.Id == (uint)b[0]).SelectMany(p => p.Regions).ToArray(),
+                }),
+            });
+        }
 
         static IProcessInfo Process(DevkitProcess process) => StandIn.Create<IProcessInfo>(new()
         {
