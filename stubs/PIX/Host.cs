@@ -70,12 +70,10 @@ namespace Microsoft.PIX
 
     public class SysMonCounterGroup
     {
+        /// <summary>The owner is the collection the group belongs to; nothing here asks it back.</summary>
         public SysMonCounterGroup(ISysMonCounterGroupOwner owner)
         {
-            Owner = owner;
         }
-
-        public ISysMonCounterGroupOwner Owner { get; }
 
         public uint Id { get; set; }
 
