@@ -87,6 +87,8 @@ namespace Xbox.Collector
         private bool _isProcessAttached;
         public bool hasCounterUpdated = false;
         private List<byte[]> cacheData = new();
+        private bool _isCacheDataFlushed;
+        private Task _pendingWrite = Task.CompletedTask;
 
         public DeviceConnectionStatus ConnectionStatus;
 
@@ -284,7 +286,11 @@ namespace Xbox.Collector
                     }
                 }
 
-                // Place request in cache
+                // Place request in cache; an entry it replaces leaves the total
+                if (_requestCache.TryGetValue(key, out EngineRequestCacheValue replaced))
+                {
+                    _cacheSize -= replaced.GetSize();
+                }
                 _requestCache[key] = value;
                 _cacheSize += requestSize;
             }
@@ -380,14 +386,13 @@ namespace Xbox.Collector
 
             Log("OnCounterDataFetched size {0} {1}", responseBlob.Length, cacheData.Count);
 
-            // A blob is held back while the buffer is empty, so the first sample after a start is
-            // sent one fetch late; once a held blob exists it is flushed before the new one is
-            // handled.
+            // The first blob is held back, so the first sample is sent one fetch late: the next
+            // fetch flushes it before the new one, and after that every blob is written directly.
             if (cacheData.Count == 1)
             {
                 foreach (var dataBytes in cacheData)
                 {
-                    ResponseStream?.WriteAsync(new ProtoResult
+                    WriteResponse(new ProtoResult
                     {
                         Data = new ResultData
                         {
@@ -397,12 +402,10 @@ namespace Xbox.Collector
                 }
 
                 cacheData.Clear();
+                _isCacheDataFlushed = true;
             }
 
-            // After a flush the buffer is empty again, so this stores the current blob and
-            // returns; the write below runs only while the buffer holds more than one entry, which
-            // the shown code never reaches.
-            if (cacheData.Count < 1)
+            if (cacheData.Count < 1 && !_isCacheDataFlushed)
             {
                 cacheData.Add(responseBlob);
                 _counterDataRequest = null;
@@ -411,7 +414,7 @@ namespace Xbox.Collector
 
 
 
-            ResponseStream?.WriteAsync(new ProtoResult
+            WriteResponse(new ProtoResult
             {
                 Data = new ResultData
                 {
@@ -419,6 +422,24 @@ namespace Xbox.Collector
                 },
             });
             _counterDataRequest = null;
+        }
+
+        /// <summary>
+        /// The response stream takes one write at a time, so each result is written once the
+        /// writes queued before it have ended; counter data and descriptions come from different
+        /// threads.
+        /// </summary>
+        private void WriteResponse(ProtoResult result)
+        {
+            var stream = ResponseStream;
+            if (stream == null)
+            {
+                return;
+            }
+            lock (_lockObject)
+            {
+                _pendingWrite = _pendingWrite.ContinueWith(_ => stream.WriteAsync(result)).Unwrap();
+            }
         }
         public HResult InitConnection(string ip, bool forced)
         {
@@ -654,9 +675,11 @@ namespace Xbox.Collector
         }
         public ProtoResult GetScreenShot()
         {
-            // Only one screenshot runs at a time. The field is cleared by a continuation when the
-            // task ends, whether it succeeds or fails, and a second caller gets an error result.
-            if (_screenshotRequest != null)
+            // Only one screenshot runs at a time: the field is taken in one step, a second caller
+            // gets an error result, and it is cleared by a continuation when the task ends, whether
+            // it succeeds or fails, before this call returns.
+            var request = new OpcodeRequest(null, PixOpcode.TakeScreenShot, null);
+            if (Interlocked.CompareExchange(ref _screenshotRequest, request, null) != null)
             {
                 return new ProtoResult()
                 {
@@ -667,13 +690,11 @@ namespace Xbox.Collector
                 };
             }
 
-            var request = new OpcodeRequest(null, PixOpcode.TakeScreenShot, null);
-            request.Task.ContinueWith(delegate { _screenshotRequest = null; });
-            _screenshotRequest = request;
+            var cleared = request.Task.ContinueWith(delegate { _screenshotRequest = null; });
             Enqueue(request);
             // Waits synchronously, so the caller's thread is blocked for the whole screenshot
             // round trip.
-            request.Task.Wait();
+            cleared.Wait();
             if (!request.ResponseResult.Succeeded)
             {
                 return new ProtoResult
@@ -877,7 +898,7 @@ namespace Xbox.Collector
                     // request completes.
                     hasCounterUpdated = false;
                     Enqueue(new CounterDescriptionsRequest(null, delegate {
-                        ResponseStream?.WriteAsync(new ProtoResult
+                        WriteResponse(new ProtoResult
                         {
                             Data = new ResultData
                             {

@@ -36,29 +36,34 @@ public class XboxCollectorService : Proto.Xbox.Collector.XboxCollector.XboxColle
     ///  Hearbeat timer when grpc call 
     /// </summary>
     private static Timer _timer;
+    private static readonly object _timerLock = new object();
 
     public override Task<Error> ping(Empty request, ServerCallContext context)
     {
         // The first ping creates the heartbeat timer; every later ping stops and restarts it, so
         // the two-minute countdown begins again from that ping. No timer exists, and so no idle
         // shutdown happens, until the first ping arrives.
-        if (_timer == null)
+        // Pings that arrive together take turns, so only one timer is ever created.
+        lock (_timerLock)
         {
-            _timer = new Timer();
+            if (_timer == null)
+            {
+                _timer = new Timer();
 
-            // Exit process if no grpc call arrives
-            _timer.Interval = 120000;
-            _timer.Elapsed += ShutdownGrpcServer;
+                // Exit process if no grpc call arrives
+                _timer.Interval = 120000;
+                _timer.Elapsed += ShutdownGrpcServer;
 
-            // AutoReset only matters if the exit is slow, since the handler ends the process on
-            // the first tick.
-            _timer.AutoReset = true;
-            _timer.Enabled = true;
-        }
-        else
-        {
-            _timer.Stop();
-            _timer.Start();
+                // AutoReset only matters if the exit is slow, since the handler ends the process on
+                // the first tick.
+                _timer.AutoReset = true;
+                _timer.Enabled = true;
+            }
+            else
+            {
+                _timer.Stop();
+                _timer.Start();
+            }
         }
 
         // While an engine exists but is not connected, the connection status is returned as the
@@ -147,9 +152,10 @@ public class XboxCollectorService : Proto.Xbox.Collector.XboxCollector.XboxColle
                 dispatcherReadyEvent.Set();
 
                 // Run blocks for the life of the thread, so this thread is never joined and keeps
-                // running after initDevice returns.
+                // running after initDevice returns; as a background thread it does not keep the
+                // process alive once the service has stopped.
                 System.Windows.Threading.Dispatcher.Run();
-            }).Start();
+            }) { IsBackground = true }.Start();
 
             // Blocks until the new thread has captured its dispatcher; without this wait
             // myDispatcher could still be null when the engine is built.
@@ -162,6 +168,8 @@ public class XboxCollectorService : Proto.Xbox.Collector.XboxCollector.XboxColle
 
             if (_engine.Initialize(new RequestDispatcher(myDispatcher)) != HResult.S_OK)
             {
+                // The engine is dropped, so a retry builds and initialises a new one.
+                _engine = null;
                 return Task.FromResult(
                     new Error()
                     {
@@ -204,8 +212,8 @@ public class XboxCollectorService : Proto.Xbox.Collector.XboxCollector.XboxColle
 
     public override Task<Result> getSupportDataDesc(Empty request, ServerCallContext context)
     {
-        // _engine is assumed to be set here; these calls need initDevice to have succeeded first.
-        if (_engine.ConnectionStatus != DeviceConnectionStatus.Connected)
+        // Until initDevice has built an engine, this and the other calls answer as not connected.
+        if (_engine?.ConnectionStatus != DeviceConnectionStatus.Connected)
         {
             return Task.FromResult(new Result() { Error = new Error() { Code = 10006, Message = "not connected" } });
         }
@@ -222,13 +230,13 @@ public class XboxCollectorService : Proto.Xbox.Collector.XboxCollector.XboxColle
 
     public override Task<Error> openOverlay(Empty request, ServerCallContext context)
     {
-        _engine.OpenOverlay();
+        _engine?.OpenOverlay();
         return Task.FromResult(SuccessCode);
     }
 
     public override Task<Error> closeOverlay(Empty request, ServerCallContext context)
     {
-        _engine.CloseOverlay();
+        _engine?.CloseOverlay();
         return Task.FromResult(SuccessCode);
     }
 
@@ -239,18 +247,21 @@ public class XboxCollectorService : Proto.Xbox.Collector.XboxCollector.XboxColle
 
     public override async Task startTest(Empty request, IServerStreamWriter<Result> responseStream, ServerCallContext context)
     {
-        if (_engine.ConnectionStatus == DeviceConnectionStatus.Connected)
+        if (_engine?.ConnectionStatus == DeviceConnectionStatus.Connected)
         {
             _engine.StartCounterCollection();
             // The engine writes live results through this stream; endTest sets it back to null.
             _engine.ResponseStream = responseStream;
             // Keeps the server-streaming call open so the engine can keep writing to
-            // responseStream; the loop never exits by itself, so the call lasts until the process
-            // ends or the call is torn down.
-            while (true)
+            // responseStream, until the client cancels or leaves, or endTest (or a later startTest)
+            // takes the stream away.
+            while (!context.CancellationToken.IsCancellationRequested && _engine.ResponseStream == responseStream)
             {
                 await Task.Delay(TimeSpan.FromMilliseconds(500));
             }
+            // A call that ends while its stream is still set clears it, so nothing more is written
+            // to the finished call.
+            Interlocked.CompareExchange(ref _engine.ResponseStream, null, responseStream);
         }
         else
         {
@@ -260,7 +271,7 @@ public class XboxCollectorService : Proto.Xbox.Collector.XboxCollector.XboxColle
 
     public override Task<Error> endTest(Empty request, ServerCallContext context)
     {
-        if (_engine.ConnectionStatus != DeviceConnectionStatus.Connected)
+        if (_engine?.ConnectionStatus != DeviceConnectionStatus.Connected)
         {
             return Task.FromResult(new Error() { Code = 10006, Message = "not connected" });
         }
