@@ -79,6 +79,8 @@ namespace XboxCollector
         private int _shutdownTimeout = 30 * 1000;    // 30 seconds
         public string connectedTarget = "";
         List<byte[]> history = new List<byte[]>();
+        bool historyFlushed;
+        System.Threading.Tasks.Task pendingWrite = System.Threading.Tasks.Task.CompletedTask;
 
         private readonly Dispatcher _uiThreadDispatcher;
         private readonly ITextLoggingService _loggingService;
@@ -237,7 +239,11 @@ namespace XboxCollector
                     }
                 }
 
-                // Cache the value
+                // Cache the value; an entry it replaces leaves the byte total
+                if (_engineRequestCache.TryGetValue(key, out EngineRequestCacheValue replaced))
+                {
+                    _engineRequestCacheSizeInBytes -= replaced.GetSize();
+                }
                 _engineRequestCache[key] = value;
                 _engineRequestCacheSizeInBytes += valueSize;
             }
@@ -477,9 +483,10 @@ namespace XboxCollector
 
         public Proto.Xbox.Collector.Result GetScreenshot()
         {
-            // Only one screenshot may be outstanding; a second caller gets an error code
-            // immediately instead of queuing another request.
-            if (_screenshotRequest != null)
+            // Only one screenshot may be outstanding; the field is taken in one step, and a second
+            // caller gets an error code immediately instead of queuing another request.
+            PixOpcodeRequest request = new PixOpcodeRequest(null, ScreenshotOpcode, null);
+            if (Interlocked.CompareExchange(ref _screenshotRequest, request, null) != null)
             {
                 return new Proto.Xbox.Collector.Result
                 {
@@ -491,14 +498,13 @@ namespace XboxCollector
                 };
             }
 
-            PixOpcodeRequest request = new PixOpcodeRequest(null, ScreenshotOpcode, null);
             // The field is cleared when the task completes, whether it succeeds or fails, so a
-            // failed screenshot does not block later ones.
-            request.Task.ContinueWith(task => { _screenshotRequest = null; });
-            _screenshotRequest = request;
+            // failed screenshot does not block later ones; this call waits for that before it
+            // returns.
+            var cleared = request.Task.ContinueWith(task => { _screenshotRequest = null; });
             Enqueue(request);
             // This call blocks the caller until the engine answers.
-            request.Task.Wait();
+            cleared.Wait();
 
             if (!request.ResponseResult.Succeeded)
             {
@@ -654,21 +660,39 @@ namespace XboxCollector
             {
                 foreach (var blob in history)
                 {
-                  // WriteAsync is started but never awaited, so write failures are not seen here.
-                  Stream?.WriteAsync(new Proto.Xbox.Collector.Result { Data = new Proto.Xbox.Collector.ResultData { PerfData = ByteString.CopyFrom(blob) } });
+                  Write(new Proto.Xbox.Collector.Result { Data = new Proto.Xbox.Collector.ResultData { PerfData = ByteString.CopyFrom(blob) } });
                 }
                 history.Clear();
+                historyFlushed = true;
             }
 
-            if (history.Count < 1)
+            if (history.Count < 1 && !historyFlushed)
             {
                 history.Add(responseBlob);
                 counterDataFetchedRequestObject = null;
                 return;
             }
                 
-            Stream?.WriteAsync(new Proto.Xbox.Collector.Result { Data = new Proto.Xbox.Collector.ResultData { PerfData = ByteString.CopyFrom(responseBlob) } });
+            Write(new Proto.Xbox.Collector.Result { Data = new Proto.Xbox.Collector.ResultData { PerfData = ByteString.CopyFrom(responseBlob) } });
             counterDataFetchedRequestObject = null;
+        }
+
+        /// <summary>
+        /// The stream takes one write at a time, so each result waits for the writes queued before
+        /// it; counter data and descriptions arrive on different threads. Write failures are not
+        /// seen here.
+        /// </summary>
+        private void Write(Proto.Xbox.Collector.Result result)
+        {
+            var stream = Stream;
+            if (stream == null)
+            {
+                return;
+            }
+            lock (_dictionaryLock)
+            {
+                pendingWrite = pendingWrite.ContinueWith(task => stream.WriteAsync(result)).Unwrap();
+            }
         }
 
         public HResult Connect(string target, bool LockExclusive)
@@ -962,7 +986,7 @@ namespace XboxCollector
 
         private void OnCounterDescriptionsReceived(HResult result)
         {
-            Stream?.WriteAsync(new Proto.Xbox.Collector.Result { Data = new Proto.Xbox.Collector.ResultData { DynamicPerfDataDesc = GetPerfDataDesc() } });
+            Write(new Proto.Xbox.Collector.Result { Data = new Proto.Xbox.Collector.ResultData { DynamicPerfDataDesc = GetPerfDataDesc() } });
         }
 
         private void PixEngine_ContinueWith(System.Threading.Tasks.Task<BackgroundRequest> task)

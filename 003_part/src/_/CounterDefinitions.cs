@@ -128,7 +128,7 @@ namespace 뗎
             IsDesignationGroup = true,
             Id = nextGroupId
           };
-          ++nextGroupId;
+          nextGroupId = FindFreeGroupId(nextGroupId + 1U, groupsById);
           foreach (SysMonCounter member in entry.Value)
             member.Group = designationGroup;
           this.Groups.Add(designationGroup);

@@ -33,6 +33,7 @@ namespace 뗎
                 Log("grpc service start at port: {0}", port);
                 // Binds to loopback only and blocks until the host stops.
                 app.Run("http://127.0.0.1:" + port.ToString());
+                return 0;
             }
             Console.WriteLine("argument not valid");
             return 1;

@@ -30,6 +30,7 @@ namespace xbox_collector3.Services
         }
 
         private static System.Timers.Timer aTimer;
+        private static readonly object aTimerLock = new object();
 
         /// <summary>
         /// The first ping starts a two-minute watchdog. Each later ping restarts it, so the process
@@ -37,19 +38,23 @@ namespace xbox_collector3.Services
         /// </summary>
         public override Task<Error> ping(Empty request, ServerCallContext context)
         {
-            if (aTimer == null)
+            // Pings that arrive together take turns, so only one watchdog is ever created.
+            lock (aTimerLock)
             {
-                aTimer = new System.Timers.Timer(2 * 60 * 1000);
+                if (aTimer == null)
+                {
+                    aTimer = new System.Timers.Timer(2 * 60 * 1000);
 
-                // Hook up the Elapsed event for the timer. 
-                aTimer.Elapsed += OnTimedEvent;
-                aTimer.AutoReset = true;
-                aTimer.Enabled = true;
-            }
-            else
-            {
-                aTimer.Stop();
-                aTimer.Start();
+                    // Hook up the Elapsed event for the timer. 
+                    aTimer.Elapsed += OnTimedEvent;
+                    aTimer.AutoReset = true;
+                    aTimer.Enabled = true;
+                }
+                else
+                {
+                    aTimer.Stop();
+                    aTimer.Start();
+                }
             }
 
             if (_collector != null)
@@ -123,13 +128,14 @@ namespace xbox_collector3.Services
                 }
 
                 // The dispatcher must be created on its own thread and run its loop there. The
-                // wait below ensures it is set before it is used.
+                // wait below ensures it is set before it is used. A background thread does not keep
+                // the process alive once the host has stopped.
                 new Thread(() =>
                 {
                     dispatcher = Dispatcher.CurrentDispatcher;
                     dispatcherReadyEvent.Set();
                     Dispatcher.Run();
-                }).Start();
+                }) { IsBackground = true }.Start();
 
                 dispatcherReadyEvent.WaitOne();
 
@@ -142,6 +148,8 @@ namespace xbox_collector3.Services
 
                 if (intiResult != HResult.S_OK)
                 {
+                    // The collector is dropped, so a retry creates and initializes a new one.
+                    _collector = null;
                     return Task.FromResult<Error>(new Error { Code = 10004, Message = "init failed" });
                 }
             }
@@ -164,8 +172,9 @@ namespace xbox_collector3.Services
         public override Task<Result>
                 getSupportDataDesc(Empty request, ServerCallContext context)
         {
-            // Assumes initDevice has already created the collector.
-            if (_collector.Status != DeviceConnectionStatus.Connected)
+            // Until initDevice has created the collector, this and the other calls answer as not
+            // connected.
+            if (_collector?.Status != DeviceConnectionStatus.Connected)
             {
                 return Task.FromResult(new Result
                 {
@@ -194,14 +203,14 @@ namespace xbox_collector3.Services
         public override Task<Error>
             openOverlay(Empty request, ServerCallContext context)
         {
-            _collector.SendTitleCommandA();
+            _collector?.SendTitleCommandA();
             return Task.FromResult(_successError);
         }
 
         public override Task<Error>
             closeOverlay(Empty request, ServerCallContext context)
         {
-            _collector.SendTitleCommandB();
+            _collector?.SendTitleCommandB();
             return Task.FromResult(_successError);
         }
 
@@ -214,7 +223,7 @@ namespace xbox_collector3.Services
 
         public override async Task startTest(Empty request, IServerStreamWriter<Result> responseStream, ServerCallContext context)
         {
-            if (_collector.Status != DeviceConnectionStatus.Connected)
+            if (_collector?.Status != DeviceConnectionStatus.Connected)
             {
                 await responseStream.WriteAsync(new Result
                 {
@@ -226,18 +235,22 @@ namespace xbox_collector3.Services
             _collector.StartCounter();
 
             // Handing the stream to the collector lets pushed counter data go to this client. The
-            // loop keeps the call open, since the stream is valid only while the method runs.
+            // loop keeps the call open, since the stream is valid only while the method runs, until
+            // the client cancels or leaves, or endTest (or a later startTest) takes the stream away.
             _collector.Stream = responseStream;
-            while (true)
+            while (!context.CancellationToken.IsCancellationRequested && _collector.Stream == responseStream)
             {
                 await Task.Delay(500);
             }
+            // A call that ends while its stream is still set clears it, so nothing more is written
+            // to the finished call.
+            Interlocked.CompareExchange(ref _collector.Stream, null, responseStream);
         }
 
         public override Task<Error>
             endTest(Empty request, ServerCallContext context)
         {
-            if (_collector.Status != DeviceConnectionStatus.Connected)
+            if (_collector?.Status != DeviceConnectionStatus.Connected)
             {
                 return Task.FromResult(new Error { Code = 10006, Message = "not connected" });
             }
