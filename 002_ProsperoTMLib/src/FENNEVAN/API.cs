@@ -16,10 +16,11 @@ namespace FENNEVAN
             {
                 Guid clsid = new Guid("44627EBE-5149-4589-BD54-BC6FC2AF3703");
                 // Where COM has no class for the CLSID, the loaded class that carries it as its [Guid] serves.
-                s_Instance = (TMAPI)Activator.CreateInstance(Marshal.GetTypeFromCLSID(clsid)
+                tm = (TMAPI)Activator.CreateInstance(Marshal.GetTypeFromCLSID(clsid)
                     ?? typeof(API).Assembly.GetTypes().First(t => t.IsClass && t.GUID == clsid));
-                tm = s_Instance;
+                // Kept only once it has passed the check, so a failed check is repeated next time.
                 tm.CheckCompatibility(eCompileTimeVersion.COMPILE_TIME_VERSION);
+                s_Instance = tm;
             }
             tm = s_Instance;
         }

@@ -71,6 +71,12 @@ namespace FENNEVAN
             if (_disposedValue) return;
             if (!disposing) return;
             _disposedValue = true;
+            // A bar that still holds the display slot gives it up, so another bar can show.
+            if (_owner)
+            {
+                _owner = false;
+                _sema.Release();
+            }
             // An unfinished bar is abandoned with true, a completed one with false.
             if (_progressBar.IsCompleted())
             {

@@ -56,6 +56,10 @@ namespace FENNEVAN
                     _console.UnadviseConsoleEvents(this);
                 }
                 catch { }
+                if (disposing)
+                {
+                    _ready.Dispose();
+                }
                 disposedValue = true;
             }
         }

@@ -29,7 +29,8 @@ namespace FENNEVAN
                 {
                     names.Add((string)enumNames.GetValue(i));
                 }
-                else if (thisValue != 0 && (value & thisValue) != 0)
+                // A name with several bits is listed only when all of them are set.
+                else if (thisValue != 0 && (value & thisValue) == thisValue)
                 {
                     names.Add((string)enumNames.GetValue(i));
                 }

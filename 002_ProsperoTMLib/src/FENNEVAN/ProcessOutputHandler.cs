@@ -297,14 +297,8 @@ namespace FENNEVAN
         {
             if (!_disposedValue)
             {
-                if (disposing)
-                {
-                    _flushTimer?.Dispose();
-                    _evictTimer?.Dispose();
-                    _done.Dispose();
-                    _flush.Dispose();
-                }
-                // Always attempt to remove our advise no matter what
+                // Always attempt to remove our advise no matter what, and before the wait handles
+                // that the event callbacks use are disposed
                 try
                 {
                     // Both unadvise calls run even during finalization, and each one swallows its
@@ -317,6 +311,14 @@ namespace FENNEVAN
                     _target.UnadviseTargetEvents(this);
                 }
                 catch { }
+                if (disposing)
+                {
+                    _processState.OnProcessStateInitialized -= HandleProcessStateInitialize;
+                    _flushTimer?.Dispose();
+                    _evictTimer?.Dispose();
+                    _done.Dispose();
+                    _flush.Dispose();
+                }
                 _disposedValue = true;
             }
         }

@@ -27,7 +27,7 @@ namespace FENNEVAN
             for (int i = 0; i < args.Length; i += 2)
             {
                 string arg = args[i];
-                if (arg == "-ip") {
+                if (arg == "-ip" && i + 1 < args.Length) {
                     targetIP = args[i + 1];
                 }
             }
@@ -53,9 +53,10 @@ namespace FENNEVAN
                     {
                         try
                         {
-                            // The worker's return value becomes the process exit code.
+                            // The worker's return value becomes the process exit code; the process
+                            // ends when Main returns, after the finally block and the usings.
                             mainThread.Wait();
-                            System.Environment.Exit((int)mainThread.Result);
+                            System.Environment.ExitCode = (int)mainThread.Result;
                         }
                         catch (AggregateException aex)
                         {

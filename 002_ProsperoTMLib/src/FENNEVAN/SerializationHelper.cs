@@ -2296,7 +2296,7 @@ namespace FENNEVAN
 			{
 				Priority = x.Priority,
 				Offset = x.Offset,
-				AmmCommandBuffers = ToObject( (AprCommandBuffer[]) x.AprCommandBuffer )
+				AprCommandBuffers = ToObject( (AprCommandBuffer[]) x.AprCommandBuffer )
 			};
 		}
 

@@ -22,12 +22,14 @@ namespace FENNEVAN
 
         #region IDisposable Support
         private bool _disposedValue = false; // To detect redundant calls
+        private bool _serverDisconnected = false;
 
         void IEventServer.OnServerEvent(IServerEvent e)
         {
             if (e is ICommsDisconnectEvent)
             {
                 // Only a comms disconnect cancels; every other server event is ignored.
+                _serverDisconnected = true;
                 _tokenSource.Cancel();
             }
         }
@@ -39,9 +41,10 @@ namespace FENNEVAN
                 if (disposing)
                 {
                 }
-                // After a disconnect the server is gone, so unregistering is skipped; any failure
-                // while unregistering is swallowed because disposal must not throw.
-                if (!_tokenSource.IsCancellationRequested)
+                // After a disconnect the server is gone, so unregistering is skipped; a cancel from
+                // another holder of the token source still unregisters. Any failure while
+                // unregistering is swallowed because disposal must not throw.
+                if (!_serverDisconnected)
                 {
                     try
                     {

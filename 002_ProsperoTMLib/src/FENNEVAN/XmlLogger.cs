@@ -50,16 +50,22 @@ namespace FENNEVAN
         }
         /// <summary>
         /// XmlWriter rejects characters that are not legal in XML, so each one is replaced with
-        /// U+FFFD instead of failing the write.
+        /// U+FFFD instead of failing the write. A character beyond U+FFFF is a surrogate pair,
+        /// kept whole; a lone surrogate is replaced.
         /// </summary>
         private static string Sanitize(string text)
         {
             var outChars = new StringBuilder(text.Length);
-            foreach (char c in text)
+            for (int i = 0; i < text.Length; i++)
             {
+                char c = text[i];
                 if (System.Xml.XmlConvert.IsXmlChar(c))
                 {
                     outChars.Append(c);
+                }
+                else if (char.IsSurrogatePair(text, i))
+                {
+                    outChars.Append(c).Append(text[++i]);
                 }
                 else
                 {

@@ -145,12 +145,35 @@ namespace ProsperoTMLib
     /// <summary>
     /// This interface extends ITSanErrorDescription, and its own member starts at DispId 8. It
     /// needs IDs distinct from the base interface's members so dispatch calls do not collide.
+    /// COM interop lays out only the members an interface declares itself, so the inherited ones
+    /// are declared again, in the base's order, to keep Count in the slot after them.
     /// </summary>
     [System.Runtime.InteropServices.ComImport]
     [System.Runtime.InteropServices.Guid("B4B9DEB3-F0F0-485B-A12C-D4868B540D35")]
     [System.Runtime.InteropServices.TypeIdentifier()]
     public interface ITSanThreadLeakError : ITSanErrorDescription
     {
+        [System.Runtime.InteropServices.DispId(1)]
+        new eTSanError Error { [System.Runtime.InteropServices.DispId(1)] get; }
+
+        [System.Runtime.InteropServices.DispId(2)]
+        new ITSanStackTraceCollection Stacks { [System.Runtime.InteropServices.DispId(2)] [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)] get; }
+
+        [System.Runtime.InteropServices.DispId(3)]
+        new ITSanMemoryOperationCollection MemoryOperations { [System.Runtime.InteropServices.DispId(3)] [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)] get; }
+
+        [System.Runtime.InteropServices.DispId(4)]
+        new ITSanMemoryLocationCollection MemoryLocations { [System.Runtime.InteropServices.DispId(4)] [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)] get; }
+
+        [System.Runtime.InteropServices.DispId(5)]
+        new ITSanMutexCollection Mutexes { [System.Runtime.InteropServices.DispId(5)] [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)] get; }
+
+        [System.Runtime.InteropServices.DispId(6)]
+        new ITSanThreadInfoCollection Threads { [System.Runtime.InteropServices.DispId(6)] [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)] get; }
+
+        [System.Runtime.InteropServices.DispId(7)]
+        new ITSanStackTrace SleepStack { [System.Runtime.InteropServices.DispId(7)] [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)] get; }
+
         [System.Runtime.InteropServices.DispId(8)]
         uint Count
         {
