@@ -22,7 +22,7 @@ using System.Diagnostics.CodeAnalysis;
 using Xbox.Collector.Request;
 using ProtoResult = Proto.Xbox.Collector.Result;
 using ProtoError = Proto.Xbox.Collector.Error;
-using CounterStore = 뗎.CounterDefinitions;
+using CounterStore = XboxCollector.CounterDefinitions;
 using FetchCounterDataRequest = Xbox.Collector.Request.RequestData;
 using StartCounterCollectionRequest = Xbox.Collector.Request.RequestIsCountersReady;
 using CounterDescriptionsRequest = Xbox.Collector.Request.RequestCounterDesc;

@@ -11,9 +11,9 @@ using Proto.Xbox.Collector;
 using Thread = System.Threading.Thread;
 using Timer = System.Timers.Timer;
 using XboxEngine = Xbox.Collector.PixEngineProcessor;
-using EngineHost = 뗎.CounterDefinitions;
+using EngineHost = XboxCollector.CounterDefinitions;
 using GdkXboxServices = Xbox.Collector.XboxService;
-using RequestDispatcher = 뗎.DispatcherAdapter;
+using RequestDispatcher = XboxCollector.DispatcherAdapter;
 
 namespace Xbox.Collector;
 

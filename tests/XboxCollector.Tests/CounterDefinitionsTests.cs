@@ -41,7 +41,7 @@ public class CounterDefinitionsTests
     [Fact]
     public void LoadBuildsTheGroupTree()
     {
-        var definitions = new 뗎.CounterDefinitions();
+        var definitions = new CounterDefinitions();
         definitions.Load(Blob(
             new[]
             {

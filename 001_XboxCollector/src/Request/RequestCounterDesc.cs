@@ -1,7 +1,7 @@
 using Microsoft.PIX;
 using Microsoft.PIX.Requests;
 using RequestProcessor = Xbox.Collector.PixEngineProcessor;
-using XboxManager = 뗎.CounterDefinitions;
+using XboxManager = XboxCollector.CounterDefinitions;
 
 namespace Xbox.Collector.Request;
 

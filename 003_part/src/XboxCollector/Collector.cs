@@ -15,12 +15,12 @@ using Microsoft.PIX.Engine.TypeDefs;
 using Microsoft.PIX.Requests;
 using Proto.Xbox.Collector;
 using NativeMethods = Xbox.Collector.NativeMethods;
-using SysMon = 뗎.CounterDefinitions;
-using SendMetricDesc = 뗎.GetCounterDefinitionsRequest;
-using MyCounterDataFetchedRequest = 뗎.AddCountersRequest;
-using SysMonStartCounterCollectionRequest = 뗎.RequestUpdatesRequest;
+using SysMon = XboxCollector.CounterDefinitions;
+using SendMetricDesc = XboxCollector.GetCounterDefinitionsRequest;
+using MyCounterDataFetchedRequest = XboxCollector.AddCountersRequest;
+using SysMonStartCounterCollectionRequest = XboxCollector.RequestUpdatesRequest;
 using PixOpcodeRequest = XboxCollector.OpcodeRequest;
-using ConnectRequest = 뗎.ConnectRequest;
+using ConnectRequest = XboxCollector.ConnectRequest;
 
 namespace XboxCollector
 {

@@ -1,18 +1,16 @@
 using Microsoft.PIX;
 
-namespace 뗎
+namespace XboxCollector
 {
-  using 뗎 = XboxCollector.Collector;
-
   /// <summary>
   /// Requests dynamic counter addition. The flag is copied from the counter definitions when the
   /// request is built, so later changes do not affect it.
   /// </summary>
   public class AddCountersRequest : EngineRequest<DeviceConnection>
   {
-    private readonly 뗎 _collector;
+    private readonly Collector _collector;
     public readonly bool AddCounterFlag;
-    public AddCountersRequest(뗎 collector)
+    public AddCountersRequest(Collector collector)
       : base((DeviceConnection) null, false)
     {
       this.RequestOpcode = Microsoft.PIX.Engine.TypeDefs.PixOpcode.DEVICE_DYNAMIC_ADD_COUNTER_OPCODE;

@@ -2,20 +2,18 @@ using Microsoft.PIX;
 using Microsoft.PIX.Requests;
 using System;
 
-namespace 뗎
+namespace XboxCollector
 {
-  using 뗎 = XboxCollector.Collector;
-
   /// <summary>
   /// Engine request that connects to a device address, optionally launching the app.
   /// </summary>
   internal class ConnectRequest : EngineRequest<XboxConnection>
   {
     private readonly Action<HResult> _feedbackCallback;
-    private readonly 뗎 _collector;
+    private readonly Collector _collector;
     private readonly string _address;
 
-    public ConnectRequest(뗎 collector, ConnectRequestType requestType, string address, Action<HResult> feedbackCallback)
+    public ConnectRequest(Collector collector, ConnectRequestType requestType, string address, Action<HResult> feedbackCallback)
       : base((XboxConnection) null, false)
     {
       this._collector = collector;

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 
-namespace 뗎
+namespace XboxCollector
 {
   /// <summary>
   /// Builds the counter and group tree from the engine's counter-definition blob and keeps a lookup

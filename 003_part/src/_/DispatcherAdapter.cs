@@ -2,7 +2,7 @@ using System;
 using System.Windows.Threading;
 using Microsoft.PIX;
 
-namespace 뗎
+namespace XboxCollector
 {
     /// <summary>
     /// Adapts a WPF Dispatcher to the PIX request-dispatcher interface, so engine callbacks run on

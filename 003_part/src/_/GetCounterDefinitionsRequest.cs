@@ -1,10 +1,8 @@
 using Microsoft.PIX;
 using System;
 
-namespace 뗎
+namespace XboxCollector
 {
-  using 뗎 = XboxCollector.Collector;
-
   /// <summary>
   /// Fetches counter definitions and loads them into the shared CounterDefinitions on success.
   /// </summary>
@@ -12,9 +10,9 @@ namespace 뗎
   {
     private readonly Action<HResult> _callback;
     private readonly CounterDefinitions _counterDefinitions;
-    private readonly 뗎 _collector;
+    private readonly Collector _collector;
 
-    public GetCounterDefinitionsRequest(DeviceConnection connection, Action<HResult> callback, CounterDefinitions counterDefinitions, 뗎 collector)
+    public GetCounterDefinitionsRequest(DeviceConnection connection, Action<HResult> callback, CounterDefinitions counterDefinitions, Collector collector)
       : base(connection, false)
     {
       this._callback = callback;

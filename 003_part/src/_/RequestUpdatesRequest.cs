@@ -2,7 +2,7 @@ using Microsoft.PIX;
 using Microsoft.PIX.Requests;
 using System;
 
-namespace 뗎
+namespace XboxCollector
 {
   /// <summary>
   /// Asks the engine to begin sending counter updates. The payload is a single int zero.

@@ -4,7 +4,7 @@ using System.IO;
 using System.Runtime.InteropServices;
 using System.Text;
 
-namespace 뗎
+namespace XboxCollector
 {
     /// <summary>
     /// Supplies engine executable paths, GDK locations and XTF error text to the PIX host.

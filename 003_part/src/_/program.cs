@@ -4,7 +4,7 @@ using Microsoft.AspNetCore.Hosting;
 using Microsoft.Extensions.DependencyInjection;
 using xbox_collector3.Services;
 
-namespace 뗎
+namespace XboxCollector
 {
     /// <summary>
     /// Process entry for the gRPC collector service.

@@ -89,7 +89,7 @@ namespace xbox_collector3.Services
                 Dispatcher dispatcher = null;
                 ManualResetEvent dispatcherReadyEvent = new ManualResetEvent(false);
 
-                HostServices.XboxServices = new 뗎.XboxServiceProvider();
+                HostServices.XboxServices = new XboxCollector.XboxServiceProvider();
 
                 var gdkPath = Microsoft.PIX.HostServices.XboxServices.GdkBasePath;
                 // ExpandEnvironmentVariables does not return null, so an unset GameDK passes this
@@ -141,10 +141,10 @@ namespace xbox_collector3.Services
 
                 if (_collector == null)
                 {
-                    _collector = new XboxCollector.Collector(engine, new 뗎.CounterDefinitions(), dispatcher);
+                    _collector = new XboxCollector.Collector(engine, new XboxCollector.CounterDefinitions(), dispatcher);
                 }
 
-                var intiResult = _collector.Initialize(new 뗎.DispatcherAdapter(dispatcher));
+                var intiResult = _collector.Initialize(new XboxCollector.DispatcherAdapter(dispatcher));
 
                 if (intiResult != HResult.S_OK)
                 {
