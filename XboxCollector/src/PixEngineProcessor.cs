@@ -54,7 +54,7 @@ namespace Xbox.Collector
                 return _counterCollectionRequest.RequestOpcode == PixOpcode.SysMon_StartCounterCollection;
             }
 
-            return CounterStore.AddCounterFlag;
+            return CounterStore.IsCounterCollectionEnabled;
         }
 
         private void OnCounterTimerTick(object sender, EventArgs e)
@@ -634,7 +634,7 @@ namespace Xbox.Collector
             // The store flag is cleared before the stop is queued, so timer checks see collection
             // as off at once, while the pending stop request keeps
             // IsCounterCollectionRunningOrStarting false.
-            CounterStore.AddCounterFlag = false;
+            CounterStore.IsCounterCollectionEnabled = false;
             OpcodeRequest request = null;
             request = new OpcodeRequest(null, PixOpcode.SysMon_StopCounterCollection,
                 hr =>
@@ -879,7 +879,7 @@ namespace Xbox.Collector
                         _counterTimer.Tick += OnCounterTimerTick;
                         _counterTimer.Start();
                     }
-                    CounterStore.AddCounterFlag = true;
+                    CounterStore.IsCounterCollectionEnabled = true;
                     break;
                 case PixNotificationCode.DeviceConnectionSuspended:
                     StopCounterCollection();
@@ -908,7 +908,7 @@ namespace Xbox.Collector
                     }, CounterStore, this));
                     break;
                 case PixNotificationCode.SysMonCounterCollectionStopped:
-                    CounterStore.AddCounterFlag = false;
+                    CounterStore.IsCounterCollectionEnabled = false;
                     if (_counterTimer == null)
                     {
                         break;

@@ -10,12 +10,10 @@ namespace Microsoft.PIX.Engine.TypeDefs
     public enum PixOpcode
     {
         CreateDeviceConnection = 2000,
-        CONNECT_OPCODE = CreateDeviceConnection,
         DisconnectFromDevice = 2001,
         TakeScreenShot = 2011,
         DEVICE_DYNAMIC_GET_COUNTER_DEFINITIONS_OPCODE = 2017,
         SysMon_StartCounterCollection = 2023,
-        DEVICE_DYNAMIC_REQUEST_UPDATES_OPCODE = SysMon_StartCounterCollection,
         SysMon_StopCounterCollection = 2024,
         DEVICE_DYNAMIC_ADD_COUNTER_OPCODE = 2026,
         OpenPIXOverlay = 2039,

@@ -43,7 +43,7 @@ public class RequestData : EngineRequest<DeviceConnection>
         RequestOpcode = (Microsoft.PIX.Engine.TypeDefs.PixOpcode)2026;
         _connection = connection;
         // Captured at construction, so later toggles on the manager do not affect this request.
-        IsCounterCollectionEnabled = connection.CounterStore.AddCounterFlag;
+        IsCounterCollectionEnabled = connection.CounterStore.IsCounterCollectionEnabled;
     }
 
     /// <summary>

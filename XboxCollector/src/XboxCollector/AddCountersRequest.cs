@@ -9,13 +9,13 @@ namespace XboxCollector
   public class AddCountersRequest : EngineRequest<DeviceConnection>
   {
     private readonly Collector _collector;
-    public readonly bool AddCounterFlag;
+    public readonly bool IsCounterCollectionEnabled;
     public AddCountersRequest(Collector collector)
-      : base((DeviceConnection) null, false)
+      : base(null, false)
     {
       this.RequestOpcode = Microsoft.PIX.Engine.TypeDefs.PixOpcode.DEVICE_DYNAMIC_ADD_COUNTER_OPCODE;
       this._collector = collector;
-      this.AddCounterFlag = collector.Performance.AddCounterFlag;
+      this.IsCounterCollectionEnabled = collector.Performance.IsCounterCollectionEnabled;
     }
 
     protected override void OnResponse()

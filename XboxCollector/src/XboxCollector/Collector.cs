@@ -15,45 +15,39 @@ using Microsoft.PIX.Engine.TypeDefs;
 using Microsoft.PIX.Requests;
 using Proto.Xbox.Collector;
 using NativeMethods = Xbox.Collector.NativeMethods;
-using SysMon = XboxCollector.CounterDefinitions;
-using SendMetricDesc = XboxCollector.GetCounterDefinitionsRequest;
-using MyCounterDataFetchedRequest = XboxCollector.AddCountersRequest;
-using SysMonStartCounterCollectionRequest = XboxCollector.RequestUpdatesRequest;
-using PixOpcodeRequest = XboxCollector.OpcodeRequest;
-using ConnectRequest = XboxCollector.ConnectRequest;
 
 namespace XboxCollector
 {
     public class Collector : BackgroundRequestProcessor, IEngineRequestProcessor, IPixEngineResponse, INotifyPropertyChanged, IPixEngineNotification, ICustomQueryInterface, IPixEngineWindowService, IPixEngineResponse2, IFastRundown
     {
-        private const RequestDispatcherPriority CollectorDispatchPriority = (RequestDispatcherPriority)4;
-        private const DeviceConnectionStatus InitialConnectionStatus = (DeviceConnectionStatus)4;
+        private const RequestDispatcherPriority CollectorDispatchPriority = RequestDispatcherPriority.Highest;
+        private const DeviceConnectionStatus InitialConnectionStatus = DeviceConnectionStatus.NotConnected;
         private const ResponseType FinalResponseType = 0;
 
-        private const ConnectRequestType ReadOnlyConnectRequest = 0;
-        private const ConnectRequestType ReconnectRequestType = (ConnectRequestType)1;
-        private const ConnectRequestType ExclusiveLockConnectRequest = (ConnectRequestType)2;
+        private const ConnectRequestType ReadOnlyConnectRequest = ConnectRequestType.AddTargetIpAndConnect;
+        private const ConnectRequestType ReconnectRequestType = ConnectRequestType.ReconnectTarget;
+        private const ConnectRequestType ExclusiveLockConnectRequest = ConnectRequestType.ForceReconnect;
 
-        private const PixOpcode DisconnectOpcode = (PixOpcode)2001;
-        private const PixOpcode ScreenshotOpcode = (PixOpcode)2011;
-        private const PixOpcode StartCounterCollectionOpcode = (PixOpcode)2023;
-        private const PixOpcode StopCounterCollectionOpcode = (PixOpcode)2024;
-        private const PixOpcode TitleCommandAOpcode = (PixOpcode)2039;
-        private const PixOpcode TitleCommandBOpcode = (PixOpcode)2040;
+        private const PixOpcode DisconnectOpcode = PixOpcode.DisconnectFromDevice;
+        private const PixOpcode ScreenshotOpcode = PixOpcode.TakeScreenShot;
+        private const PixOpcode StartCounterCollectionOpcode = PixOpcode.SysMon_StartCounterCollection;
+        private const PixOpcode StopCounterCollectionOpcode = PixOpcode.SysMon_StopCounterCollection;
+        private const PixOpcode OpenOverlayOpcode = PixOpcode.OpenPIXOverlay;
+        private const PixOpcode CloseOverlayOpcode = PixOpcode.ClosePIXOverlay;
 
-        private const PixNotificationCode MessageLoggedNotification = (PixNotificationCode)1;
-        private const PixNotificationCode TitleStartedNotification = (PixNotificationCode)3;
-        private const PixNotificationCode TitleSuspendedNotification = (PixNotificationCode)4;
-        private const PixNotificationCode TitleTerminatedNotification = (PixNotificationCode)6;
-        private const PixNotificationCode ConnectionResetNotification = (PixNotificationCode)8;
-        private const PixNotificationCode CollectionStartedNotification = (PixNotificationCode)12;
-        private const PixNotificationCode CollectionStoppedNotification = (PixNotificationCode)13;
-        private const PixNotificationCode CountersChangedNotification = (PixNotificationCode)16;
+        private const PixNotificationCode MessageLoggedNotification = PixNotificationCode.Exception;
+        private const PixNotificationCode TitleStartedNotification = PixNotificationCode.ProcessAttach;
+        private const PixNotificationCode TitleSuspendedNotification = PixNotificationCode.ProcessSuspended;
+        private const PixNotificationCode TitleTerminatedNotification = PixNotificationCode.ProcessTerminated;
+        private const PixNotificationCode ConnectionResetNotification = PixNotificationCode.DeviceConnectionSuspended;
+        private const PixNotificationCode CollectionStartedNotification = PixNotificationCode.DeviceConnectionActivated;
+        private const PixNotificationCode CollectionStoppedNotification = PixNotificationCode.SysMonCounterCollectionStopped;
+        private const PixNotificationCode CountersChangedNotification = PixNotificationCode.SysMonDynamicInfoAvailable;
 
-        private const PixLogMessagePart TextMessagePart = 0;
-        private const PixLogMessagePart CategoryMessagePart = (PixLogMessagePart)1;
+        private const PixLogMessagePart TextMessagePart = PixLogMessagePart.Message;
+        private const PixLogMessagePart CategoryMessagePart = PixLogMessagePart.Category;
 
-        private const int ScreenshotInProgressErrorCode = 10007;
+        private const int ScreenshotInProgressErrorCode = (int)ErrorCode.ScreenshotAlreadyProcessing;
 
         private long _engineRequestCacheSizeInBytes;
         static long _engineRequestCacheMaximumSizeInBytes = 536870912;  // 512 MB
@@ -63,9 +57,9 @@ namespace XboxCollector
         private EngineRequest<DeviceConnection> _currentRequestObject = null;
         private DispatcherTimer _dispatcherTimer;
 
-        MyCounterDataFetchedRequest counterDataFetchedRequestObject;
-        public readonly SysMon Performance;
-        private PixOpcodeRequest _screenshotRequest;
+        AddCountersRequest counterDataFetchedRequestObject;
+        public readonly CounterDefinitions Performance;
+        private OpcodeRequest _screenshotRequest;
 
         readonly List<EngineRequestBase> _pendingCancelRequests = new List<EngineRequestBase>();
 
@@ -90,7 +84,7 @@ namespace XboxCollector
         protected override int StartupTimeout => _shutdownTimeout;
         protected override int ShutdownTimeout => _shutdownTimeout;
 
-        private bool HasTaskManagerStarted => Performance.CountersByName != null;
+        private bool AreCounterDescriptionsAvailable => Performance.CountersByName != null;
 
         public bool HasEngineTerminated { get; private set; }
 
@@ -114,7 +108,7 @@ namespace XboxCollector
 
         public DeviceConnectionStatus Status;
 
-        public bool isprocessing = false;
+        public bool hasCounterUpdated = false;
 
         public IServerStreamWriter<Proto.Xbox.Collector.Result> Stream;
 
@@ -268,7 +262,7 @@ namespace XboxCollector
         /// <summary>
         /// Instantantiates a new <see cref="Collector"/> instance.
         /// </summary>
-        public Collector(EngineFactory engineFactory, SysMon performance, Dispatcher uiThreadDispatcher)
+        public Collector(EngineFactory engineFactory, CounterDefinitions performance, Dispatcher uiThreadDispatcher)
             : this(engineFactory)
         {
             _uiThreadDispatcher = uiThreadDispatcher;
@@ -357,7 +351,7 @@ namespace XboxCollector
                 return _currentRequestObject.RequestOpcode == StartCounterCollectionOpcode;
             }
 
-            return Performance.AddCounterFlag;
+            return Performance.IsCounterCollectionEnabled;
         }
 
         private void OnDispatcherTimeTick(object sender, EventArgs e)
@@ -365,10 +359,10 @@ namespace XboxCollector
             // Only one counter-data request is in flight at a time; the field is cleared again in
             // OnCounterDataFetched on every path.
             if (counterDataFetchedRequestObject == null
-                && HasTaskManagerStarted
+                && AreCounterDescriptionsAvailable
                 && IsCounterCollectionActive())
             {
-                counterDataFetchedRequestObject = new MyCounterDataFetchedRequest(this);
+                counterDataFetchedRequestObject = new AddCountersRequest(this);
                 Enqueue(counterDataFetchedRequestObject);
             }
         }
@@ -389,8 +383,8 @@ namespace XboxCollector
                 case CountersChangedNotification:
                     // The counter set has changed, so the descriptions are fetched again and sent
                     // to the client through OnCounterDescriptionsReceived.
-                    isprocessing = false;
-                    Enqueue(new SendMetricDesc(null, OnCounterDescriptionsReceived, Performance, this));
+                    hasCounterUpdated = false;
+                    Enqueue(new GetCounterDefinitionsRequest(null, OnCounterDescriptionsReceived, Performance, this));
                     break;
 
                 case TitleStartedNotification:
@@ -410,7 +404,7 @@ namespace XboxCollector
                         this._dispatcherTimer.Start();
                     }
 
-                    Performance.AddCounterFlag = true;
+                    Performance.IsCounterCollectionEnabled = true;
                     break;
 
                 case ConnectionResetNotification:
@@ -424,7 +418,7 @@ namespace XboxCollector
                     break;
 
                 case CollectionStoppedNotification:
-                    Performance.AddCounterFlag = false;
+                    Performance.IsCounterCollectionEnabled = false;
 
                     if (this._dispatcherTimer != null)
                     {
@@ -485,7 +479,7 @@ namespace XboxCollector
         {
             // Only one screenshot may be outstanding; the field is taken in one step, and a second
             // caller gets an error code immediately instead of queuing another request.
-            PixOpcodeRequest request = new PixOpcodeRequest(null, ScreenshotOpcode, null);
+            OpcodeRequest request = new OpcodeRequest(null, ScreenshotOpcode, null);
             if (Interlocked.CompareExchange(ref _screenshotRequest, request, null) != null)
             {
                 return new Proto.Xbox.Collector.Result
@@ -512,7 +506,7 @@ namespace XboxCollector
                 {
                     Error = new Proto.Xbox.Collector.Error
                     {
-                        Code = (int) request.ResponseResult.ErrorCode,
+                        Code = request.ResponseResult.ErrorCode,
                         Message = request.ResponseResult.ErrorCodeName
                     }
                 };
@@ -642,11 +636,11 @@ namespace XboxCollector
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(name));
         }
 
-        public void OnCounterDataFetched(MyCounterDataFetchedRequest request)
+        public void OnCounterDataFetched(AddCountersRequest request)
         {
             byte[] responseBlob = request.ResponseBlob;
             // An invalid response frees the polling slot so the next timer tick can try again.
-            if (!request.AddCounterFlag)
+            if (!request.IsCounterCollectionEnabled)
             {
                 counterDataFetchedRequestObject = null;
                 return;
@@ -716,10 +710,10 @@ namespace XboxCollector
 
         }
 
-        public HResult StartCounter2()
+        public HResult GetCounterDefinitions()
         {
             Log("Get Counter Desc");
-            SendMetricDesc sendCounterDescRequest = new SendMetricDesc(null, null, Performance, this);
+            GetCounterDefinitionsRequest sendCounterDescRequest = new GetCounterDefinitionsRequest(null, null, Performance, this);
             Enqueue(sendCounterDescRequest);
             sendCounterDescRequest.Task.Wait();
             Log("Counter Desc with result {0}", sendCounterDescRequest.ResponseResult.DetailedMessage);
@@ -887,8 +881,8 @@ namespace XboxCollector
                 return;
             }
 
-            SysMonStartCounterCollectionRequest request = null;
-            request = new SysMonStartCounterCollectionRequest((requestResult) =>
+            RequestUpdatesRequest request = null;
+            request = new RequestUpdatesRequest((requestResult) =>
             {
                 Log("SysMonStartCounterCollectionRequest with result: {0}", requestResult);
 
@@ -920,10 +914,10 @@ namespace XboxCollector
                 return;
             }
 
-            Performance.AddCounterFlag = false;
+            Performance.IsCounterCollectionEnabled = false;
 
-            PixOpcodeRequest request = null;
-            request = new PixOpcodeRequest(
+            OpcodeRequest request = null;
+            request = new OpcodeRequest(
                 null,
                 StopCounterCollectionOpcode,
                 (endResult) =>
@@ -938,27 +932,27 @@ namespace XboxCollector
             Enqueue(request);
         }
 
-        public void SendTitleCommandA()
+        public void OpenOverlay()
         {
             if (_titleActive)
             {
-                PixOpcodeRequest request = new PixOpcodeRequest(null, TitleCommandAOpcode, null);
+                OpcodeRequest request = new OpcodeRequest(null, OpenOverlayOpcode, null);
                 Enqueue(request);
             }
         }
 
-        public void SendTitleCommandB()
+        public void CloseOverlay()
         {
             if (_titleActive)
             {
-                PixOpcodeRequest request = new PixOpcodeRequest(null, TitleCommandBOpcode, null);
+                OpcodeRequest request = new OpcodeRequest(null, CloseOverlayOpcode, null);
                 Enqueue(request);
             }
         }
 
-        private PixOpcodeRequest Disconnect()
+        private OpcodeRequest Disconnect()
         {
-            PixOpcodeRequest request = new PixOpcodeRequest(null, DisconnectOpcode, OnDisconnectCompleted);
+            OpcodeRequest request = new OpcodeRequest(null, DisconnectOpcode, OnDisconnectCompleted);
             return Enqueue(request);
         }
 
@@ -970,7 +964,7 @@ namespace XboxCollector
             Log("Connection request {0} hresult {1}", connectedTarget, connectRequest.ResponseResult);
             if (connectRequest.ResponseResult.Succeeded)
             {
-                StartCounter2();
+                GetCounterDefinitions();
             }
         }
 
@@ -1004,8 +998,8 @@ namespace XboxCollector
             // A retry is scheduled unless the reconnect succeeded, the user cancelled it, or
             // another client already holds the connection.
             if (!result.Succeeded
-                && (int)result != (int)HResult.E_PIX_USER_CANCELED
-                && (int)result != (int)HResult.E_EXISTING_CLIENT_CONNECTION)
+                && result != HResult.E_PIX_USER_CANCELED
+                && result != HResult.E_EXISTING_CLIENT_CONNECTION)
             {
                 Log("ReconnectDevice");
                 ThreadPool.QueueUserWorkItem(RetryReconnectAfterDelay);

@@ -14,20 +14,20 @@ namespace XboxCollector
     private readonly string _address;
 
     public ConnectRequest(Collector collector, ConnectRequestType requestType, string address, Action<HResult> feedbackCallback)
-      : base((XboxConnection) null, false)
+      : base(null, false)
     {
       this._collector = collector;
       this._address = address;
       this._feedbackCallback = feedbackCallback;
-      this.RequestOpcode = Microsoft.PIX.Engine.TypeDefs.PixOpcode.CONNECT_OPCODE;
+      this.RequestOpcode = Microsoft.PIX.Engine.TypeDefs.PixOpcode.CreateDeviceConnection;
       // Payload order: address, an empty string, an empty Guid, the launch flag (1 for LaunchApp,
       // otherwise 0), then a zero uint.
       BlobBuilder builder = new BlobBuilder(1024);
       builder.AppendUnicodeString(address);
       builder.AppendUnicodeString("");
-      builder.Append<Guid>(Guid.Empty);
-      builder.Append<uint>((uint) (requestType == ConnectRequestType.LaunchApp ? 1 : 0));
-      builder.Append<uint>(0U);
+      builder.Append(Guid.Empty);
+      builder.Append((uint) (requestType == ConnectRequestType.LaunchApp ? 1 : 0));
+      builder.Append(0U);
       this.RequestBlob = builder.ToBlob();
     }
     protected override void OnResponseDispatched(HResult result)

@@ -13,8 +13,8 @@ namespace XboxCollector
   /// </summary>
   public class CounterDefinitions : ISysMonCounterGroupOwner
   {
-    public Dictionary<string, Microsoft.PIX.SysMonCounter> CountersByName;
-    public bool AddCounterFlag;
+    public Dictionary<string, SysMonCounter> CountersByName;
+    public bool IsCounterCollectionEnabled;
     readonly ObservableCollection<SysMonCounter> _counters = new ObservableCollection<SysMonCounter>();
     readonly ObservableCollection<SysMonCounterGroup> _groups = new ObservableCollection<SysMonCounterGroup>();
 
@@ -26,7 +26,7 @@ namespace XboxCollector
     {
       if (!groupsById.TryGetValue(id, out SysMonCounterGroup group))
       {
-        group = new SysMonCounterGroup((ISysMonCounterGroupOwner)this)
+        group = new SysMonCounterGroup(this)
         {
           Id = id
         };
@@ -117,12 +117,12 @@ namespace XboxCollector
       uint nextGroupId = FindFreeGroupId(42000U, groupsById);
       foreach (KeyValuePair<DesignationKey, List<SysMonCounter>> entry in designations)
       {
-        SysMonCounter first = entry.Value.FirstOrDefault<SysMonCounter>();
+        SysMonCounter first = entry.Value.FirstOrDefault();
         if (first != null)
         {
           // The new group sits under the counter's original group, and each member counter is then
           // moved into it.
-          SysMonCounterGroup designationGroup = new SysMonCounterGroup((ISysMonCounterGroupOwner) this){
+          SysMonCounterGroup designationGroup = new SysMonCounterGroup(this){
             Name = entry.Key.Name,
             Parent = first.Group,
             IsDesignationGroup = true,
@@ -139,7 +139,7 @@ namespace XboxCollector
       // internal.
       foreach (SysMonCounterGroup group in this.Groups)
         group.IsInternalOnly = true;
-      Dictionary<string, Microsoft.PIX.SysMonCounter> byName = new Dictionary<string, Microsoft.PIX.SysMonCounter>();
+      Dictionary<string, SysMonCounter> byName = new Dictionary<string, SysMonCounter>();
       foreach (SysMonCounter counter in this.Counters)
       {
         if (!counter.IsInternalOnly)
@@ -153,7 +153,7 @@ namespace XboxCollector
       }
       this.SetCountersByName(byName);
     }
-    private void SetCountersByName(Dictionary<string, Microsoft.PIX.SysMonCounter> countersByName)
+    private void SetCountersByName(Dictionary<string, SysMonCounter> countersByName)
     {
       CountersByName = countersByName;
     }
@@ -184,10 +184,7 @@ namespace XboxCollector
 
       public bool Equals(DesignationKey other)
       {
-        bool flag = false;
-        if (other != null)
-          flag = this.Name == other.Name && this.GroupId == other.GroupId;
-        return flag;
+        return other != null && this.Name == other.Name && this.GroupId == other.GroupId;
       }
       public override bool Equals(object obj)
       {

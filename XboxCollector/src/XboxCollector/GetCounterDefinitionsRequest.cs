@@ -28,7 +28,7 @@ namespace XboxCollector
         // Definitions are loaded before the flag is set and the callback runs, so the callback
         // sees the new counters.
         this._counterDefinitions.Load(this.ResponseBlob);
-        this._collector.isprocessing = true;
+        this._collector.hasCounterUpdated = true;
       }
       this._callback?.Invoke(result);
     }

@@ -18,7 +18,7 @@ public class OpcodeRequest : EngineRequest<DeviceConnection>
     {
         // Only successful results are logged, and failures go silently to the callback.
         if (result.Succeeded)
-            Xbox.Collector.Program.Log("Request {0} hresult {1}", new object[] { this.RequestOpcode, result.DetailedMessage });
+            Xbox.Collector.Program.Log("Request {0} hresult {1}", this.RequestOpcode, result.DetailedMessage);
         // Runs on every response, failed ones too; the callback may be null, so nothing is invoked
         // then.
         this._callback?.Invoke(result);

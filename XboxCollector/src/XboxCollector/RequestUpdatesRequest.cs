@@ -12,11 +12,11 @@ namespace XboxCollector
     private readonly Action<HResult> _callback;
 
     public RequestUpdatesRequest(Action<HResult> callback)
-      : base((DeviceConnection) null, false)
+      : base(null, false)
     {
-      this.RequestOpcode = Microsoft.PIX.Engine.TypeDefs.PixOpcode.DEVICE_DYNAMIC_REQUEST_UPDATES_OPCODE;
+      this.RequestOpcode = Microsoft.PIX.Engine.TypeDefs.PixOpcode.SysMon_StartCounterCollection;
       BlobBuilder builder = new BlobBuilder(1024);
-      builder.Append<int>(0);
+      builder.Append(0);
       this.RequestBlob = builder.ToBlob();
       this._callback = callback;
     }

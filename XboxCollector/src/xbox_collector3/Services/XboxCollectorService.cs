@@ -91,7 +91,7 @@ namespace xbox_collector3.Services
 
                 HostServices.XboxServices = new XboxCollector.XboxServiceProvider();
 
-                var gdkPath = Microsoft.PIX.HostServices.XboxServices.GdkBasePath;
+                var gdkPath = HostServices.XboxServices.GdkBasePath;
                 // ExpandEnvironmentVariables does not return null, so an unset GameDK passes this
                 // check and fails at the file test below.
                 if (gdkPath == null)
@@ -104,12 +104,12 @@ namespace xbox_collector3.Services
                     return Task.FromResult<Error>(new Error { Code = 10002, Message = "Can not find dll in root path" });
                 }
   
-                EngineFactory engine = null;
+                EngineFactory engineFactory = null;
 
                 // Picks the first type marked with EngineFactoryAttribute whose Guid matches the
                 // Xbox connection factory.
-                var asm = Assembly.LoadFrom(pixDllPath).GetTypes();
-                foreach (Type type in asm)
+                var types = Assembly.LoadFrom(pixDllPath).GetTypes();
+                foreach (Type type in types)
                 {
                     EngineFactoryAttribute attribute = type.GetCustomAttribute<EngineFactoryAttribute>();
                     if (attribute != null)
@@ -117,12 +117,12 @@ namespace xbox_collector3.Services
                         EngineFactory factory = Activator.CreateInstance(type) as EngineFactory;
                         if (factory != null && factory.Guid == XboxConnectionEngineFactory.FactoryGuid)
                         {
-                            engine = factory;
+                            engineFactory = factory;
                             break;
                         }
                     }
                 }
-                if (engine == null)
+                if (engineFactory == null)
                 {
                     return Task.FromResult<Error>(new Error { Code = 10003, Message = "Can not load from dll" });
                 }
@@ -141,12 +141,12 @@ namespace xbox_collector3.Services
 
                 if (_collector == null)
                 {
-                    _collector = new XboxCollector.Collector(engine, new XboxCollector.CounterDefinitions(), dispatcher);
+                    _collector = new XboxCollector.Collector(engineFactory, new XboxCollector.CounterDefinitions(), dispatcher);
                 }
 
-                var intiResult = _collector.Initialize(new XboxCollector.DispatcherAdapter(dispatcher));
+                var initResult = _collector.Initialize(new XboxCollector.DispatcherAdapter(dispatcher));
 
-                if (intiResult != HResult.S_OK)
+                if (initResult != HResult.S_OK)
                 {
                     // The collector is dropped, so a retry creates and initializes a new one.
                     _collector = null;
@@ -161,7 +161,7 @@ namespace xbox_collector3.Services
                 return Task.FromResult(new Error { Code = result.ErrorCode, Message =  result.DetailedMessage});
             }
 
-            result = _collector.StartCounter2();
+            result = _collector.GetCounterDefinitions();
             if (result != HResult.S_OK)
             {
                 return Task.FromResult(new Error { Code = result.ErrorCode, Message = result.DetailedMessage });
@@ -182,7 +182,7 @@ namespace xbox_collector3.Services
                 });
             }
             
-            var result = _collector.StartCounter2();
+            var result = _collector.GetCounterDefinitions();
             if (result != HResult.S_OK)
             {
                 return Task.FromResult(new Result
@@ -203,14 +203,14 @@ namespace xbox_collector3.Services
         public override Task<Error>
             openOverlay(Empty request, ServerCallContext context)
         {
-            _collector?.SendTitleCommandA();
+            _collector?.OpenOverlay();
             return Task.FromResult(_successError);
         }
 
         public override Task<Error>
             closeOverlay(Empty request, ServerCallContext context)
         {
-            _collector?.SendTitleCommandB();
+            _collector?.CloseOverlay();
             return Task.FromResult(_successError);
         }
 
