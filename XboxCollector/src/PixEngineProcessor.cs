@@ -22,12 +22,7 @@ using System.Diagnostics.CodeAnalysis;
 using Xbox.Collector.Request;
 using ProtoResult = Proto.Xbox.Collector.Result;
 using ProtoError = Proto.Xbox.Collector.Error;
-using CounterStore = XboxCollector.CounterDefinitions;
-using FetchCounterDataRequest = Xbox.Collector.Request.RequestData;
-using StartCounterCollectionRequest = Xbox.Collector.Request.RequestIsCountersReady;
-using CounterDescriptionsRequest = Xbox.Collector.Request.RequestCounterDesc;
-using DeviceConnectRequest = Xbox.Collector.Request.XboxConnectRequest;
-using OpcodeRequest = Xbox.Collector.Request.GeneralRequest;
+using XboxCollector;
 
 namespace Xbox.Collector
 {
@@ -63,7 +58,7 @@ namespace Xbox.Collector
             // none is sent until descriptions are loaded and collection is running or starting.
             if (_counterDataRequest == null && AreCounterDescriptionsAvailable && IsCounterCollectionRunningOrStarting())
             {
-                _counterDataRequest = new FetchCounterDataRequest(this);
+                _counterDataRequest = new RequestData(this);
                 Enqueue(_counterDataRequest);
             }
         }
@@ -80,10 +75,10 @@ namespace Xbox.Collector
         private readonly Dispatcher _dispatcher;
         private EngineRequest<DeviceConnection> _counterCollectionRequest;
         private DispatcherTimer _counterTimer;
-        private FetchCounterDataRequest _counterDataRequest;
-        public readonly CounterStore CounterStore;
+        private RequestData _counterDataRequest;
+        public readonly CounterDefinitions CounterStore;
         private int _timeout = 30000;
-        private OpcodeRequest _screenshotRequest;
+        private GeneralRequest _screenshotRequest;
         private bool _isProcessAttached;
         public bool hasCounterUpdated = false;
         private List<byte[]> cacheData = new();
@@ -103,7 +98,7 @@ namespace Xbox.Collector
             ConnectionStatus = DeviceConnectionStatus.NotConnected;
         }
 
-        public PixEngineProcessor(EngineFactory engineFactory, CounterStore counterStore, Dispatcher dispatcher)
+        public PixEngineProcessor(EngineFactory engineFactory, CounterDefinitions counterStore, Dispatcher dispatcher)
             : this(engineFactory)
         {
             _dispatcher = dispatcher;
@@ -373,7 +368,7 @@ namespace Xbox.Collector
             return SyncContextAwareWait(handles, timeout);
         }
 
-        public void OnCounterDataFetched(FetchCounterDataRequest request)
+        public void OnCounterDataFetched(RequestData request)
         {
             byte[] responseBlob = request.ResponseBlob;
             if (!request.IsCounterCollectionEnabled)
@@ -443,7 +438,7 @@ namespace Xbox.Collector
         }
         public HResult InitConnection(string ip, bool forced)
         {
-            var connectionRequest = new DeviceConnectRequest(this, forced ? ConnectRequestType.ForceReconnect : ConnectRequestType.AddTargetIpAndConnect, ip, null);
+            var connectionRequest = new XboxConnectRequest(this, forced ? ConnectRequestType.ForceReconnect : ConnectRequestType.AddTargetIpAndConnect, ip, null);
 
             Enqueue(connectionRequest);
 
@@ -465,7 +460,7 @@ namespace Xbox.Collector
         {
             Log("Get Counter Desc");
 
-            var perfCounterDescListRequest = new CounterDescriptionsRequest(null, null, CounterStore, this);
+            var perfCounterDescListRequest = new RequestCounterDesc(null, null, CounterStore, this);
 
             Enqueue(perfCounterDescListRequest);
 
@@ -600,10 +595,10 @@ namespace Xbox.Collector
             {
                 return;
             }
-            StartCounterCollectionRequest request = null;
+            RequestIsCountersReady request = null;
             // The request is declared before its callback so the callback can compare against it;
             // a newer start or stop that replaced the field is left in place.
-            request = new StartCounterCollectionRequest(delegate (HResult hr)
+            request = new RequestIsCountersReady(delegate (HResult hr)
             {
                 Log("SysMonStartCounterCollectionRequest with result: {0}", hr);
                 if (_counterCollectionRequest == request)
@@ -635,8 +630,8 @@ namespace Xbox.Collector
             // as off at once, while the pending stop request keeps
             // IsCounterCollectionRunningOrStarting false.
             CounterStore.IsCounterCollectionEnabled = false;
-            OpcodeRequest request = null;
-            request = new OpcodeRequest(null, PixOpcode.SysMon_StopCounterCollection,
+            GeneralRequest request = null;
+            request = new GeneralRequest(null, PixOpcode.SysMon_StopCounterCollection,
                 hr =>
                 {
                     Log("stop counter collection {0}", hr);
@@ -658,7 +653,7 @@ namespace Xbox.Collector
                 return;
             }
 
-            var request = new OpcodeRequest(null, PixOpcode.OpenPIXOverlay, null);
+            var request = new GeneralRequest(null, PixOpcode.OpenPIXOverlay, null);
 
             Enqueue(request);
         }
@@ -669,7 +664,7 @@ namespace Xbox.Collector
                 return;
             }
 
-            var request = new OpcodeRequest(null, PixOpcode.ClosePIXOverlay, null);
+            var request = new GeneralRequest(null, PixOpcode.ClosePIXOverlay, null);
 
             Enqueue(request);
         }
@@ -678,7 +673,7 @@ namespace Xbox.Collector
             // Only one screenshot runs at a time: the field is taken in one step, a second caller
             // gets an error result, and it is cleared by a continuation when the task ends, whether
             // it succeeds or fails, before this call returns.
-            var request = new OpcodeRequest(null, PixOpcode.TakeScreenShot, null);
+            var request = new GeneralRequest(null, PixOpcode.TakeScreenShot, null);
             if (Interlocked.CompareExchange(ref _screenshotRequest, request, null) != null)
             {
                 return new ProtoResult()
@@ -701,7 +696,7 @@ namespace Xbox.Collector
                 {
                     Error = new ProtoError()
                     {
-                        Code = (int)request.ResponseResult.ErrorCode,
+                        Code = request.ResponseResult.ErrorCode,
                         Message = request.ResponseResult.ErrorCodeName
                     }
                 };
@@ -721,15 +716,15 @@ namespace Xbox.Collector
             };
         }
 
-        private OpcodeRequest DisconnectDevice()
+        private GeneralRequest DisconnectDevice()
         {
-            var request = new OpcodeRequest(null, PixOpcode.DisconnectFromDevice, delegate (HResult hr) { Log("disconnected request hresult {0}", hr); });
+            var request = new GeneralRequest(null, PixOpcode.DisconnectFromDevice, delegate (HResult hr) { Log("disconnected request hresult {0}", hr); });
             return Enqueue(request);
         }
 
         private void ReconnectDevice()
         {
-            var connectionRequest = new DeviceConnectRequest(this, ConnectRequestType.ReconnectTarget, IpAddress,
+            var connectionRequest = new XboxConnectRequest(this, ConnectRequestType.ReconnectTarget, IpAddress,
                 delegate (HResult hr)
                 {
                     // Failed reconnects retry every 500 ms through the dispatcher without limit;
@@ -897,7 +892,7 @@ namespace Xbox.Collector
                     // Descriptions are fetched again and the rebuilt list is streamed once the
                     // request completes.
                     hasCounterUpdated = false;
-                    Enqueue(new CounterDescriptionsRequest(null, delegate {
+                    Enqueue(new RequestCounterDesc(null, delegate {
                         WriteResponse(new ProtoResult
                         {
                             Data = new ResultData
@@ -960,12 +955,11 @@ namespace Xbox.Collector
         int IPixEngineResponse2.QueryServiceForUse(int useType, [In] ref Guid riidService, [Out] out IntPtr serviceObject)
         {
             serviceObject = IntPtr.Zero;
-            if (_engineInstance is not IPixEngineResponse2)
+            if (_engineInstance is not IPixEngineResponse2 responseObject)
             {
                 return (int)HResult.E_NOINTERFACE;
             }
 
-            var responseObject = (IPixEngineResponse2)_engineInstance;
             return responseObject.QueryServiceForUse(useType, ref riidService, out serviceObject);
         }
         #endregion

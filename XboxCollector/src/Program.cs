@@ -1,5 +1,3 @@
-using CollectorGrpcService = Xbox.Collector.XboxCollectorService;
-
 namespace Xbox.Collector;
 
 public static class Program
@@ -23,7 +21,7 @@ public static class Program
 
             var app = builder.Build();
 
-            app.MapGrpcService<CollectorGrpcService>();
+            app.MapGrpcService<XboxCollectorService>();
 
             Log("grpc service start at port: {0}", port);
             // Binds to loopback only, so the service is reachable just from this machine. Blocks

@@ -10,10 +10,6 @@ using Microsoft.PIX.UI;
 using Proto.Xbox.Collector;
 using Thread = System.Threading.Thread;
 using Timer = System.Timers.Timer;
-using XboxEngine = Xbox.Collector.PixEngineProcessor;
-using EngineHost = XboxCollector.CounterDefinitions;
-using GdkXboxServices = Xbox.Collector.XboxService;
-using RequestDispatcher = XboxCollector.DispatcherAdapter;
 
 namespace Xbox.Collector;
 
@@ -25,7 +21,7 @@ public class XboxCollectorService : Proto.Xbox.Collector.XboxCollector.XboxColle
     /// <summary>
     ///  Xbox Engine
     /// </summary>
-    private static XboxEngine _engine;
+    private static PixEngineProcessor _engine;
 
     public override Task<Empty> test(Empty request, ServerCallContext context)
     {
@@ -90,7 +86,7 @@ public class XboxCollectorService : Proto.Xbox.Collector.XboxCollector.XboxColle
         // reconnect.
         if (_engine == null)
         {
-            HostServices.XboxServices = new GdkXboxServices();
+            HostServices.XboxServices = new XboxService();
 
             var basePath = HostServices.XboxServices.GdkBasePath;
             if (basePath == null)
@@ -142,7 +138,7 @@ public class XboxCollectorService : Proto.Xbox.Collector.XboxCollector.XboxColle
             }
             
             // A WPF dispatcher needs its own thread running a message loop; the engine and the
-            // RequestDispatcher are handed this dispatcher, so work they post runs on that thread
+            // DispatcherAdapter are handed this dispatcher, so work they post runs on that thread
             // rather than on a gRPC worker thread.
             var dispatcherReadyEvent = new ManualResetEvent(false);
             System.Windows.Threading.Dispatcher myDispatcher = null;
@@ -163,10 +159,10 @@ public class XboxCollectorService : Proto.Xbox.Collector.XboxCollector.XboxColle
 
             if (_engine == null)
             {
-                _engine = new XboxEngine(factory, new EngineHost(), myDispatcher);
+                _engine = new PixEngineProcessor(factory, new XboxCollector.CounterDefinitions(), myDispatcher);
             }
 
-            if (_engine.Initialize(new RequestDispatcher(myDispatcher)) != HResult.S_OK)
+            if (_engine.Initialize(new XboxCollector.DispatcherAdapter(myDispatcher)) != HResult.S_OK)
             {
                 // The engine is dropped, so a retry builds and initialises a new one.
                 _engine = null;

@@ -1,6 +1,5 @@
 using Microsoft.PIX;
 using Microsoft.PIX.Requests;
-using RequestProcessor = Xbox.Collector.PixEngineProcessor;
 
 namespace Xbox.Collector.Request;
 
@@ -14,11 +13,9 @@ public class RequestIsCountersReady : EngineRequest<DeviceConnection>
     public RequestIsCountersReady(Action<HResult>? completionCallback)
         : base(null)
     {
-        // Opcode has no named constant in the enum, so the raw number is cast.
-        RequestOpcode = (Microsoft.PIX.Engine.TypeDefs.PixOpcode)2023;
+        RequestOpcode = Microsoft.PIX.Engine.TypeDefs.PixOpcode.SysMon_StartCounterCollection;
         var builder = new BlobBuilder(1024);
-        const int value = 0;
-        builder.Append(value);
+        builder.Append(0);
         RequestBlob = builder.ToBlob();
         _completionCallback = completionCallback;
     }
@@ -34,16 +31,17 @@ public class RequestIsCountersReady : EngineRequest<DeviceConnection>
 
 public class RequestData : EngineRequest<DeviceConnection>
 {
-    private readonly RequestProcessor _connection;
+    private readonly PixEngineProcessor _requestProcessor;
     public readonly bool IsCounterCollectionEnabled;
 
-    public RequestData(RequestProcessor connection)
+    public RequestData(PixEngineProcessor requestProcessor)
         : base(null)
     {
-        RequestOpcode = (Microsoft.PIX.Engine.TypeDefs.PixOpcode)2026;
-        _connection = connection;
-        // Captured at construction, so later toggles on the manager do not affect this request.
-        IsCounterCollectionEnabled = connection.CounterStore.IsCounterCollectionEnabled;
+        RequestOpcode = Microsoft.PIX.Engine.TypeDefs.PixOpcode.DEVICE_DYNAMIC_ADD_COUNTER_OPCODE;
+        _requestProcessor = requestProcessor;
+        // Captured at construction, so later toggles on the counter definitions do not affect this
+        // request.
+        IsCounterCollectionEnabled = requestProcessor.CounterStore.IsCounterCollectionEnabled;
     }
 
     /// <summary>
@@ -51,6 +49,6 @@ public class RequestData : EngineRequest<DeviceConnection>
     /// </summary>
     protected override void OnResponse()
     {
-        _connection.OnCounterDataFetched(this);
+        _requestProcessor.OnCounterDataFetched(this);
     }
 }

@@ -1,22 +1,21 @@
 using Microsoft.PIX;
 using Microsoft.PIX.Requests;
-using RequestProcessor = Xbox.Collector.PixEngineProcessor;
-using XboxManager = XboxCollector.CounterDefinitions;
+using XboxCollector;
 
 namespace Xbox.Collector.Request;
 
 class RequestCounterDesc : EngineRequest<DeviceConnection>
 {
     private readonly Action<HResult>? _completionCallback;
-    private readonly XboxManager _xboxManager;
-    private readonly RequestProcessor _requestProcessor;
+    private readonly CounterDefinitions _counterDefinitions;
+    private readonly PixEngineProcessor _requestProcessor;
 
-    public RequestCounterDesc(DeviceConnection connection, Action<HResult>? completionCallback, XboxManager xboxManager, RequestProcessor requestProcessor)
+    public RequestCounterDesc(DeviceConnection connection, Action<HResult>? completionCallback, CounterDefinitions counterDefinitions, PixEngineProcessor requestProcessor)
         : base(connection)
     {
         _completionCallback = completionCallback;
-        RequestOpcode = (Microsoft.PIX.Engine.TypeDefs.PixOpcode)2017;
-        _xboxManager = xboxManager;
+        RequestOpcode = Microsoft.PIX.Engine.TypeDefs.PixOpcode.DEVICE_DYNAMIC_GET_COUNTER_DEFINITIONS_OPCODE;
+        _counterDefinitions = counterDefinitions;
         _requestProcessor = requestProcessor;
     }
 
@@ -29,7 +28,7 @@ class RequestCounterDesc : EngineRequest<DeviceConnection>
         Program.Log("Desc request with result {0}", result);
         if (result.Succeeded)
         {
-            _xboxManager.Load(ResponseBlob);
+            _counterDefinitions.Load(ResponseBlob);
             // Set after the descriptions are stored so a reader never sees the flag ahead of the
             // data.
             _requestProcessor.hasCounterUpdated = true;

@@ -1,20 +1,19 @@
 using Microsoft.PIX;
 using Microsoft.PIX.Requests;
-using RequestProcessor = Xbox.Collector.PixEngineProcessor;
 
 namespace Xbox.Collector.Request;
 
 internal class XboxConnectRequest : EngineRequest<XboxConnection>
 {
     private readonly Action<HResult>? _completionCallback;
-    private readonly RequestProcessor _requestProcessor;
+    private readonly PixEngineProcessor _requestProcessor;
     private readonly string _consoleAddress;
 
     /// <summary>
     /// Has no connection yet, since this request creates one.
     /// </summary>
     public XboxConnectRequest(
-        RequestProcessor requestProcessor,
+        PixEngineProcessor requestProcessor,
         ConnectRequestType requestType,
         string consoleAddress,
         Action<HResult>? completionCallback)
