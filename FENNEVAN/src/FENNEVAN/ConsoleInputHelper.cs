@@ -95,7 +95,7 @@ namespace FENNEVAN
                     console.SendConsoleInput(channel, pid, text);
                     return;
                 }
-                catch (COMException ex) when (ex.HResult == unchecked((int)0x80040286))
+                catch (COMException ex) when (ex.HResult == (int)eErrorCode.TMAPI_ERROR_BUFFER_FULL)
                 {
                     handler.WaitReady();
                 }

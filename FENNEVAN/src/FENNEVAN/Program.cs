@@ -35,7 +35,7 @@ namespace FENNEVAN
             // touching the console API.
             if (targetIP == "") {
                 Console.Error.WriteLine("[ERROR]: Unknown target PS5 device");
-                Environment.Exit(255);
+                Environment.Exit((int)ExitCode.FATAL);
             }
 
             try
@@ -80,63 +80,63 @@ namespace FENNEVAN
             catch (ApplicationException apex)
             {
                 Console.Error.WriteLine("[ERROR]: {0}", apex.Message);
-                Environment.Exit(255);
+                Environment.Exit((int)ExitCode.FATAL);
             }
             catch (System.IO.FileNotFoundException fnfe)
             {
                 Console.Error.WriteLine("[ERROR]: {0}", fnfe.Message);
-                Environment.Exit(255);
+                Environment.Exit((int)ExitCode.FATAL);
             }
             catch (System.IO.DirectoryNotFoundException dnfe)
             {
                 Console.Error.WriteLine("[ERROR]: {0}", dnfe.Message);
-                Environment.Exit(255);
+                Environment.Exit((int)ExitCode.FATAL);
             }
             catch (System.TimeoutException)
             {
                 // Exit codes 240 to 247 tell failure kinds apart for scripts; 255 is the general
                 // failure code.
-                Environment.Exit(243);
+                Environment.Exit((int)ExitCode.TIMEOUT);
             }
             catch (ExitOnTextException)
             {
-                Environment.Exit(242);
+                Environment.Exit((int)ExitCode.EXIT_TEXT);
             }
             catch (LoadProcessException ex)
             {
                 // These load exceptions are built with the COM error as their inner exception,
                 // which this message relies on.
                 Console.Error.WriteLine("[ERROR]: {0} - {1}", ex.Message, ex.InnerException.Message);
-                Environment.Exit(240);
+                Environment.Exit((int)ExitCode.LOAD_FAILED_RETRY);
             }
             catch (FatalLoadProcessException ex)
             {
                 Console.Error.WriteLine("[ERROR]: {0} - {1}", ex.Message, ex.InnerException.Message);
-                Environment.Exit(241);
+                Environment.Exit((int)ExitCode.LOAD_FAILED);
             }
             catch (ProcessKilledException)
             {
-                Environment.Exit(244);
+                Environment.Exit((int)ExitCode.PROCESS_KILLED);
             }
             catch (ProcessStopException)
             {
-                Environment.Exit(245);
+                Environment.Exit((int)ExitCode.PROCESS_STOP);
             }
             catch (TargetInUseException ex)
             {
                 Console.Error.WriteLine("[ERROR]: {0} - {1}", ex.Message, ex.InnerException.Message);
-                Environment.Exit(246);
+                Environment.Exit((int)ExitCode.TARGET_IN_USE);
             }
             catch (ConnectionLostException cl)
             {
                 Console.Error.WriteLine("[ERROR]: {0}", cl.Message);
-                Environment.Exit(247);
+                Environment.Exit((int)ExitCode.CONNECTION_LOST);
             }
             catch (Exception ex)
             {
                 Console.Error.WriteLine("[ERROR]: {0}", ex.Message);
                 Console.Error.WriteLine(ex.StackTrace);
-                Environment.Exit(255);
+                Environment.Exit((int)ExitCode.FATAL);
             }
         }
 
@@ -160,7 +160,7 @@ namespace FENNEVAN
             {
                 target.RequestConnection(eConnectionLevel.CONNECTION_LEVEL_OWNER, true);
             }
-            catch (COMException ex) when (ex.HResult == unchecked((int)0x8004027C))
+            catch (COMException ex) when (ex.HResult == (int)eErrorCode.TMAPI_ERROR_ANOTHER_HOST_HAS_OWNERSHIP)
             {
                 throw new TargetInUseException("Target in use", ex);
             }
@@ -289,8 +289,7 @@ namespace FENNEVAN
                         {
                             break;
                         }
-                        long ucurrentUnixTimestampMillis = (long)Now;
-                        Console.WriteLine(String.Format("timestamp:{0},memory:{1}", ucurrentUnixTimestampMillis, MemoryUsage));
+                        Console.WriteLine(String.Format("timestamp:{0},memory:{1}", Now, MemoryUsage));
                         start = Now;
                     }
                     
@@ -378,16 +377,16 @@ namespace FENNEVAN
                 // error maps to LoadProcessException (exit 240).
                 switch (ex.HResult)
                 {
-                    case unchecked((int)0x8004026B):
-                    case unchecked((int)0x80040289):
-                    case unchecked((int)0x80040297):
-                    case unchecked((int)0x8004029C):
-                    case unchecked((int)0x800402A6):
-                    case unchecked((int)0x800402B1):
-                    case unchecked((int)0x800402D0):
-                    case unchecked((int)0x800402D2):
-                    case unchecked((int)0x800402D3):
-                    case unchecked((int)0x800402D5):
+                    case (int)eErrorCode.TMAPI_ERROR_INVALID_PARAMETER_VALUE:
+                    case (int)eErrorCode.TMAPI_ERROR_FILE_DOES_NOT_EXIST:
+                    case (int)eErrorCode.TMAPI_ERROR_IN_FILE_VALIDATION:
+                    case (int)eErrorCode.TMAPI_ERROR_NO_USER_LOGGED_IN:
+                    case (int)eErrorCode.TMAPI_ERROR_APPLICATION_MOUNTED:
+                    case (int)eErrorCode.TMAPI_ERROR_INVALID_TITLEID:
+                    case (int)eErrorCode.TMAPI_ERROR_FILE_TYPE:
+                    case (int)eErrorCode.TMAPI_ERROR_NOT_ACTIVATED:
+                    case (int)eErrorCode.TMAPI_ERROR_ASSIST_MODE:
+                    case (int)eErrorCode.TMAPI_ERROR_SYSTEM_SOFTWARE_TOO_OLD:
                         throw new FatalLoadProcessException("LoadApplicationSuspended failed", ex);
                     default:
                         throw new LoadProcessException("LoadApplicationSuspended failed", ex);
@@ -423,17 +422,17 @@ namespace FENNEVAN
             {
                 switch (ex.HResult)
                 {
-                    case unchecked((int)0x8004026B):
-                    case unchecked((int)0x80040289):
-                    case unchecked((int)0x80040297):
-                    case unchecked((int)0x8004029C):
-                    case unchecked((int)0x800402A6):
-                    case unchecked((int)0x800402D0):
-                    case unchecked((int)0x800402D2):
-                    case unchecked((int)0x800402D3):
-                    case unchecked((int)0x800402D5):
-                    case unchecked((int)0x80040310):
-                    case unchecked((int)0x80040368):
+                    case (int)eErrorCode.TMAPI_ERROR_INVALID_PARAMETER_VALUE:
+                    case (int)eErrorCode.TMAPI_ERROR_FILE_DOES_NOT_EXIST:
+                    case (int)eErrorCode.TMAPI_ERROR_IN_FILE_VALIDATION:
+                    case (int)eErrorCode.TMAPI_ERROR_NO_USER_LOGGED_IN:
+                    case (int)eErrorCode.TMAPI_ERROR_APPLICATION_MOUNTED:
+                    case (int)eErrorCode.TMAPI_ERROR_FILE_TYPE:
+                    case (int)eErrorCode.TMAPI_ERROR_NOT_ACTIVATED:
+                    case (int)eErrorCode.TMAPI_ERROR_ASSIST_MODE:
+                    case (int)eErrorCode.TMAPI_ERROR_SYSTEM_SOFTWARE_TOO_OLD:
+                    case (int)eErrorCode.TMAPI_ERROR_INVALID_WORKSPACE:
+                    case (int)eErrorCode.TMAPI_ERROR_GP5_PARSE_FAILURE:
                         throw new FatalLoadProcessException("LoadProcessSuspended failed", ex);
                     default:
                         throw new LoadProcessException("LoadProcessSuspended failed", ex);

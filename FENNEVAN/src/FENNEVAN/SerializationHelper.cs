@@ -2472,12 +2472,12 @@ namespace FENNEVAN
 					IDebugging20 debug20 = (IDebugging20) target.GetDebuggingInterface();
 					applications.Add( debug20.GetApplicationInfo2( new[] { appId } )[0] );
 				}
-				catch ( COMException e ) when (e.HResult == unchecked( (int) 0x8004030D ))
+				catch ( COMException e ) when (e.HResult == (int) eErrorCode.TMAPI_ERROR_INVALID_APPLICATION_ID)
 				{
 					// The app does not exist anymore
 					continue;
 				}
-				catch ( COMException e ) when (e.HResult == unchecked( (int) 0x80040299 ))
+				catch ( COMException e ) when (e.HResult == (int) eErrorCode.TMAPI_ERROR_SYSTEM_SOFTWARE_GUI_DOES_NOT_EXIST)
 				{
 					// Cannot access the application
 					var appIdList = loadedApplicationIds.Cast<uint>().Select( id => new { Id = id.ToPaddedHex() } );
