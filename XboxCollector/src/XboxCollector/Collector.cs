@@ -275,7 +275,7 @@ namespace XboxCollector
             return CoreHelpers.CustomGetInterface(ref iid, out ppv);
         }
 
-        int IPixEngineResponse.EngineResponse(uint cookie, int hr, ResponseType responseType, uint blobSize, int blobKind, byte[] blob)
+        int IPixEngineResponse.EngineResponse(uint cookie, int hr, ResponseType responseType, uint reserved, int blobSize, byte[] blob)
         {
             bool hasCookie;
             IHandleEngineResponse origRequest;
@@ -311,7 +311,7 @@ namespace XboxCollector
                     }
                 }
 
-                return (int)origRequest.EngineResponse((HResult)hr, responseType, blobSize, blob);
+                return (int)origRequest.EngineResponse((HResult)hr, responseType, reserved, blob);
             }
 
             // A response whose cookie is not registered, either unknown or already finished, is
@@ -367,7 +367,7 @@ namespace XboxCollector
             }
         }
 
-        int IPixEngineNotification.SendNotification(PixNotificationCode notificationCode, int argument, byte[] blob)
+        int IPixEngineNotification.SendNotification(PixNotificationCode notificationCode, int blobSize, byte[] blob)
         {
             int result = 0;
 
